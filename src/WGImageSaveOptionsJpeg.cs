@@ -1,0 +1,109 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace IDRSNET {
+
+  internal class WGImageSaveOptionsJpeg : WrapperGlue, IDisposable {
+    // ************************************************************
+    // constructor
+    // ************************************************************
+    internal WGImageSaveOptionsJpeg(IntPtr ptr, bool isFromCreate = false) {
+      WrapperGlue.SetDllImportResolver();
+
+      m_classPointer = ptr;
+      m_isClassPointerFromCreate = isFromCreate;
+    }
+
+    // ************************************************************
+    // DllImport of C-library
+    // ************************************************************
+    [DllImport("idrs", CallingConvention = CallingConvention.Cdecl)]
+    static extern IntPtr CImageSaveOptionsJpeg_Create(ref idrs_exception pargException);
+
+    [DllImport("idrs", CallingConvention = CallingConvention.Cdecl)]
+    static extern void CImageSaveOptionsJpeg_Destroy(IntPtr argCImageSaveOptionsJpeg, ref idrs_exception pargException);
+
+    [DllImport("idrs", CallingConvention = CallingConvention.Cdecl)]
+    static extern int IsNullObject(IntPtr argCObjPtr);
+
+    [DllImport("idrs", CallingConvention = CallingConvention.Cdecl)]
+    static extern CompressionQuality CImageSaveOptionsJpeg_GetCompressionQuality(IntPtr argCImageSaveOptionsJpeg, ref idrs_exception pargException);
+
+    [DllImport("idrs", CallingConvention = CallingConvention.Cdecl)]
+    static extern void CImageSaveOptionsJpeg_SetCompressionQuality(IntPtr argCImageSaveOptionsJpeg, CompressionQuality evCompressionQuality, ref idrs_exception pargException);
+
+    // ************************************************************
+    // methods
+    // ************************************************************
+    internal IntPtr Create() {
+      idrs_exception l_objException = new idrs_exception();
+
+      this.m_isClassPointerFromCreate = false;
+      this.m_classPointer = CImageSaveOptionsJpeg_Create(ref l_objException);
+
+      if ( l_objException.ErrorCode != 0 )
+        throw new CIDRSException(l_objException);
+
+      this.m_isClassPointerFromCreate = true;
+      return this.m_classPointer;
+    }
+
+    internal CompressionQuality GetCompressionQuality() {
+      idrs_exception l_objException = new idrs_exception();
+
+      CompressionQuality l_evCompressionQuality = CImageSaveOptionsJpeg_GetCompressionQuality(this.m_classPointer, ref l_objException);
+
+      if ( l_objException.ErrorCode != 0 )
+        throw new CIDRSException(l_objException);
+
+      return l_evCompressionQuality;
+    }
+
+    internal void SetCompressionQuality(CompressionQuality evCompressionQuality) {
+      idrs_exception l_objException = new idrs_exception();
+
+      CImageSaveOptionsJpeg_SetCompressionQuality(this.m_classPointer, evCompressionQuality, ref l_objException);
+
+      if ( l_objException.ErrorCode != 0 )
+        throw new CIDRSException(l_objException);
+    }
+
+    // ************************************************************
+    // destructor
+    // ************************************************************
+    internal WGImageSaveOptionsJpeg() : base() {
+      WrapperGlue.SetDllImportResolver();
+    }
+
+    internal void Destroy() {
+      if ( !m_isClassPointerFromCreate || m_classPointer == IntPtr.Zero )
+        return;
+
+      idrs_exception l_objException = new idrs_exception();
+
+      CImageSaveOptionsJpeg_Destroy(this.m_classPointer, ref l_objException);
+
+      if ( l_objException.ErrorCode != 0 )
+        throw new CIDRSException(l_objException);
+
+      this.m_classPointer = IntPtr.Zero;
+    }
+
+    public void Dispose() {
+      this.Destroy();
+      GC.SuppressFinalize(this);
+    }
+
+    // ************************************************************
+    // Pointer access
+    // ************************************************************
+    internal IntPtr GetPointer() {
+      return this.m_classPointer;
+    }
+
+    internal void SetPointer(IntPtr ptr) {
+      this.m_classPointer = ptr;
+      this.m_isClassPointerFromCreate = false;
+    }
+  }
+}
