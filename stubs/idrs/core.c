@@ -512,9 +512,14 @@ EXPORT uint32_t ArrayInterface_GetCount(void *h, idrs_exception *e)
     return d ? d->n : 0;
 }
 
+/* Changes with the array's identity and content (FNV-1a over its address and elements) */
 EXPORT uint64_t ArrayInterface_GetHash(void *h, idrs_exception *e)
 {
-    return (uint64_t)(uintptr_t)O(h);
+    array_data *d = arr_need(h, e, "ArrayInterface_GetHash");
+    uint64_t x = 14695981039346656037ULL ^ (uint64_t)(uintptr_t)O(h);
+    for (size_t k = 0; d && k < d->n * sizeof *d->v; k++)
+        x = (x ^ ((const uint8_t *)d->v)[k]) * 1099511628211ULL;
+    return x;
 }
 
 EXPORT void *ArrayInterface_GetAt(void *h, uint32_t i, idrs_exception *e)
