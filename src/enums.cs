@@ -339,4 +339,391 @@ public interface IBinarizeCallback
 {
     bool RemovePixel(byte ucRed, byte ucGreen, byte ucBlue);
 }
+public interface IDespeckleCallback
+{
+    bool RemoveBlobTest(uint uiBlobHeight, uint uiBlobWidth, uint uiBlobPixelsCount);
+}
+public interface IDocumentSeparationCallback
+{
+    bool SeparateDocument(ulong uiDocumentSizeWithoutCurrentPage, ulong uiDocumentSizeWithCurrentPage, uint uiPageCount);
+}
+public interface IFontDataProviderCallback
+{
+    bool GetFontData(string strFontPostScriptName, string strFontFamilyName, bool bBold, bool bItalic, System.IO.Stream argOutputStream);
+}
+public interface ILineReader
+{
+    void GetLine(IntPtr pvLine, uint ui32Line, uint ui32Bytes);
+}
+public interface ILogger
+{
+    void OnReceivedMessage(SeverityLevel evMessageSeverityLevel, string strMessage);
+}
+public interface IPageCollection
+{
+    new PageCollectionType GetType();
+    CPage GetAt(uint uiPageIndex);
+    void SetAt(uint uiPageIndex, CPage argPage);
+    void AddTail(CPage argPage);
+    void SetPageProcessed(uint uiPageIndex, bool bValue);
+    bool GetPageProcessed(uint uiPageIndex);
+}
+public interface IProgressDocumentWriting
+{
+    void BeginPageProcess(uint uiPageIndex);
+    bool GetAbortFlag();
+}
+public interface IProgressPageProcessing
+{
+    void OnPercentageUpdate(uint uiPercent);
+    bool GetAbortFlag();
+}
+public interface IStreamFactory
+{
+    System.IO.Stream CreateStream();
+    void CloseStream(System.IO.Stream pStream);
+}
+public enum ImageFormat : int
+{
+    Bmp = 0,
+    Tiff = 1,
+    Png = 2,
+    Jpeg = 3,
+    Jpeg2000 = 4,
+    Pdf = 5,
+    Pnm = 6,
+    Gif = 7
+}
+public enum ImageSource : int
+{
+    Unknown = 0,
+    Scanner = 1,
+    Camera = 2
+}
+public enum Language : int
+{
+    English = 0,
+    French = 1,
+    German = 2,
+    Spanish = 3,
+    Italian = 4,
+    Portuguese = 5,
+    Dutch = 6,
+    Swedish = 7,
+    Polish = 8,
+    Russian = 9
+}
+public enum LicenseType : int
+{
+    Software = 0,
+    Hardware = 1
+}
+public enum ListStyle : int
+{
+    None = 0,
+    Bullet = 1,
+    Decimal = 2,
+    LowerAlpha = 3,
+    UpperAlpha = 4,
+    LowerRoman = 5,
+    UpperRoman = 6
+}
+public enum ListType : int
+{
+    Unordered = 0,
+    Ordered = 1
+}
+public enum Module : int
+{
+    Ocr = 0,
+    Barcode = 1,
+    Prepro = 2,
+    DocumentOutput = 3,
+    ImageFormats = 4
+}
+public enum OutputFormat : int
+{
+    Pdf = 0,
+    Text = 1,
+    Rtf = 2,
+    Docx = 3,
+    Xlsx = 4,
+    Xml = 5,
+    Odt = 6,
+    Pptx = 7,
+    Epub = 8,
+    Html = 9
+}
+public enum PageCollectionType : int
+{
+    Default = 0,
+    Custom = 1
+}
+public enum PageDisplay : int
+{
+    SinglePage = 0,
+    OneColumn = 1,
+    TwoColumnLeft = 2,
+    TwoColumnRight = 3
+}
+public enum PageLayout : int
+{
+    RetainLayout = 0,
+    RetainFormatting = 1,
+    Flowing = 2
+}
+public enum PageOrientation : int
+{
+    Portrait = 0,
+    Landscape = 1,
+    UpsideDown = 2,
+    Seascape = 3
+}
+public enum PageSize : int
+{
+    A3 = 0,
+    A4 = 1,
+    A5 = 2,
+    Letter = 3,
+    Legal = 4
+}
+public enum PageZoneGraphicSource : int
+{
+    Image = 0,
+    ExternalImage = 1
+}
+public enum PaperOrientation : int
+{
+    Portrait = 0,
+    Landscape = 1
+}
+public enum ParagraphType : int
+{
+    Normal = 0,
+    Title = 1,
+    Heading = 2,
+    Header = 3,
+    Footer = 4,
+    Caption = 5
+}
+public enum PdfCustomMetadataResourceType : int
+{
+    Container = 0,
+    PropertyList = 1
+}
+public enum PdfInputBlackAndWhiteDetection : int
+{
+    Disabled = 0,
+    Enabled = 1
+}
+public enum PdfVersion : int
+{
+    Pdf14 = 0,
+    Pdf15 = 1,
+    Pdf16 = 2,
+    Pdf17 = 3,
+    PdfA1b = 4,
+    PdfA2b = 5,
+    PdfA3b = 6
+}
+public enum PngTransparencyMode : int
+{
+    None = 0,
+    WhiteTransparent = 1,
+    BlackTransparent = 2
+}
+public enum PrintPermission : int
+{
+    None = 0,
+    LowResolution = 1,
+    HighResolution = 2
+}
+public enum RecognitionType : int
+{
+    Page = 0,
+    Zonal = 1
+}
+public enum SeekPosition : int
+{
+    Begin = 0,
+    Current = 1,
+    End = 2
+}
+public enum SerializationFormat : int
+{
+    Version19 = 0
+}
+public enum SeverityLevel : int
+{
+    Debug = 0,
+    Info = 1,
+    Warning = 2,
+    Error = 3,
+    Critical = 4
+}
+public enum SkewDetection : int
+{
+    Disabled = 0,
+    Enabled = 1
+}
+public enum SlideSize : int
+{
+    Standard = 0,
+    Widescreen = 1
+}
+public enum SpreadsheetLayout : int
+{
+    OneSheetPerPage = 0,
+    OneSheetPerTable = 1,
+    SingleSheet = 2
+}
+public enum TableDetectionMode : int
+{
+    Disabled = 0,
+    Enabled = 1
+}
+public enum TabulationLeader : int
+{
+    None = 0,
+    Dots = 1,
+    Dashes = 2,
+    Underline = 3
+}
+public enum TextDetectionSensivity : int
+{
+    Low = 0,
+    Medium = 1,
+    High = 2
+}
+public enum TextDirection : int
+{
+    LeftToRight = 0,
+    RightToLeft = 1,
+    TopToBottom = 2
+}
+public enum TextType : int
+{
+    Printed = 0,
+    Handwritten = 1
+}
+public enum ThreadingMode : int
+{
+    SingleThreaded = 0,
+    MultiThreaded = 1
+}
+public enum TiffCompression : int
+{
+    None = 0,
+    Lzw = 1,
+    Packbits = 2,
+    Group4 = 3,
+    Jpeg = 4,
+    Deflate = 5
+}
+public enum VerticalAlignment : int
+{
+    Top = 0,
+    Center = 1,
+    Bottom = 2
+}
+public enum Workdepth : int
+{
+    Fast = 0,
+    Balanced = 1,
+    Accurate = 2
+}
+public enum XmlSchema : int
+{
+    Idrs = 0,
+    Alto = 1
+}
+public enum ZoneType : int
+{
+    Text = 0,
+    Graphic = 1,
+    Table = 2
+}
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+internal struct idrs_exception
+{
+    public uint ErrorCode;
+    public IntPtr SourceFile;
+}
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+internal struct IDRS_RECT
+{
+    public int iLeft;
+    public int iTop;
+    public int iRight;
+    public int iBottom;
+    public IDRS_RECT(CIDRSRect argRect)
+    {
+        iLeft = argRect.Left;
+        iTop = argRect.Top;
+        iRight = argRect.Right;
+        iBottom = argRect.Bottom;
+    }
+}
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+internal struct IDRS_POINT
+{
+    public int iX;
+    public int iY;
+    public IDRS_POINT(CIDRSPoint argPoint)
+    {
+        iX = argPoint.X;
+        iY = argPoint.Y;
+    }
+}
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+internal struct IDRS_COLOR
+{
+    public byte ucRed;
+    public byte ucGreen;
+    public byte ucBlue;
+    public IDRS_COLOR(CIDRSColor argColor)
+    {
+        ucRed = argColor.R;
+        ucGreen = argColor.G;
+        ucBlue = argColor.B;
+    }
+}
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+internal struct IDRS_COLOR2
+{
+    public byte ucRed;
+    public byte ucGreen;
+    public byte ucBlue;
+}
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+internal struct Pointer
+{
+    public IntPtr ptr;
+}
+public enum IDRS_ERROR : uint
+{
+    IDRS_OK = 0,
+    IDRS_ERROR_FAILURE = 1,
+    IDRS_ERROR_INVALID_ARGS = 2,
+    IDRS_ERROR_NULL_OBJECT = 3,
+    IDRS_ERROR_LICENSE = 4,
+    IDRS_ERROR_FILE_OPEN = 5,
+    IDRS_ERROR_INVALID_FORMAT = 6,
+    IDRS_ERROR_NOT_SUPPORTED = 7,
+    IDRS_ERROR_ABORTED = 8,
+    IDRS_ERROR_INVALID_PASSWORD = 9,
+    IDRS_ERROR_OUT_OF_RANGE = 10
+}
+public static class IDRS_ERRORCODES
+{
+    public const uint IDRS_ERRORCODES_NO_ERROR = 0;
+}
+public static class idrs_error_code
+{
+    public const uint IDRS_SUCCESS = 0;
+}
+public enum idrs_errorCodes : int
+{
+    IDRS_SUCCESS = 0
+}
 }

@@ -69,5 +69,31 @@ namespace IDRSNET
         { 
             throw new System.NotImplementedException();
         }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.Alloc(buffer, System.Runtime.InteropServices.GCHandleType.Pinned);
+            try
+            {
+                return (int)m_wgInstance.Read(System.Runtime.InteropServices.Marshal.UnsafeAddrOfPinnedArrayElement(buffer, offset), (uint)count);
+            }
+            finally
+            {
+                handle.Free();
+            }
+        }
+
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.Alloc(buffer, System.Runtime.InteropServices.GCHandleType.Pinned);
+            try
+            {
+                m_wgInstance.Write(System.Runtime.InteropServices.Marshal.UnsafeAddrOfPinnedArrayElement(buffer, offset), (uint)count);
+            }
+            finally
+            {
+                handle.Free();
+            }
+        }
     }
 } // namespace IDRSNET
