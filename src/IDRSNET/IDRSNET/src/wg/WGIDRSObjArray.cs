@@ -365,7 +365,7 @@ internal class WGIDRSObjArray : WrapperGlue
     {
         var exception= new idrs_exception();
 
-        if (typeof(T).IsSubclassOf(typeof(CIDRSObj))) // We are handling class (array of class)
+        if (typeof(T).IsSubclassOf(typeof(CIDRSObj)) || typeof(T).IsInterface) // We are handling class (array of class)
         {
             for (uint i = 0; i < GetCount(); i++)
             {
