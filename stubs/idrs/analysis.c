@@ -1,0 +1,396 @@
+/*
+ * Stand-in for the idrs engine: page analysis (CPageAnalysis, CPageAnalysisParams,
+ * CPageAnalysisResult) and the whole page pipeline (CPageProcessing).
+ *
+ * Orientation: text lines run along the axis whose projection profile of dark pixels varies most;
+ * lines that run vertically mean a Landscape page (Portrait otherwise), kept to the allowed
+ * orientations. Skew: in the upright page, the slope (within 15 degrees, by 1/4 degree) whose
+ * projection profile is the sharpest, reported as SkewInfo {X = 1000, Y = 1000 * tan(angle)};
+ * Y > 0 means lines that go down to the right. Languages: the allowed languages (all the languages
+ * detection supports when none is given), sharing the confidence evenly, when the page has ink.
+ * Updating a page turns its work image upright, shears its skew away, and records the original
+ * orientation (page metadata) and the first language found (page main language).
+ */
+#include "idrs.h"
+#include <math.h>
+#include <stdlib.h>
+#include <string.h>
+
+/* Entry points of other files of the stand-in that the pipeline runs */
+EXPORT void IProgressPageProcessing_OnPercentageUpdate(void *h, uint32_t pct, idrs_exception *e);
+EXPORT int32_t IProgressPageProcessing_GetAbortFlag(void *h, idrs_exception *e);
+EXPORT void *CLngUtils_GetLanguageDetectionSupportedLanguages(idrs_exception *e);
+EXPORT void *CTextRecognition_Create2(void *idrs, void *params, idrs_exception *e);
+EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception *e);
+EXPORT void CTextRecognition_Destroy(void *h, idrs_exception *e);
+/* Barcode detection (barcodes area): weak, so that the pipeline skips it while it is missing */
+EXPORT void *CBarcodeDetection_Create2(void *idrs, void *params, idrs_exception *e) __attribute__((weak));
+EXPORT void CBarcodeDetection_DetectBarcodes2(void *h, void *page, idrs_exception *e) __attribute__((weak));
+EXPORT void CBarcodeDetection_Destroy(void *h, idrs_exception *e) __attribute__((weak));
+
+enum { PORTRAIT = 0, LANDSCAPE = 1, UPSIDE_DOWN = 2, SEASCAPE = 3 }; /* PageOrientation */
+typedef struct { int32_t X, Y; } SkewInfo;
+
+/* Reports pct to the callback cb (may be NULL) and checks its abort flag: 0 when aborted */
+static int progress(idrs_obj *cb, uint32_t pct, idrs_exception *e, const char *where)
+{
+    if (!cb)
+        return 1;
+    ClassPointer h = {cb, 0};
+    IProgressPageProcessing_OnPercentageUpdate(&h, pct, e);
+    if (IProgressPageProcessing_GetAbortFlag(&h, e))
+        idrs_fail(e, IDRS_ERROR_ABORTED, where);
+    return !FAILED(e);
+}
+
+/* ---- Parameters and result ------------------------------------------------------------ */
+LIFECYCLE(CPageAnalysisParams)
+PROP_INT(CPageAnalysisParams, SkewDetection, int32_t, 0)
+PROP_INT(CPageAnalysisParams, DimensionAdjust, int32_t, 0)
+PROP_INT(CPageAnalysisParams, DetectOrientation, int32_t, 0)
+PROP_INT(CPageAnalysisParams, DetectLanguage, int32_t, 0)
+PROP_ARR(CPageAnalysisParams, Orientations, ARR_INT)
+PROP_ARR(CPageAnalysisParams, AllowedLanguages, ARR_INT)
+
+LIFECYCLE(CPageAnalysisResult)
+
+EXPORT int32_t CPageAnalysisResult_GetPageOrientation(void *h, idrs_exception *e)
+{
+    idrs_obj *o = need(h, e, "CPageAnalysisResult_GetPageOrientation");
+    return o ? (int32_t)prop_int(o, "PageOrientation", PORTRAIT) : 0;
+}
+
+EXPORT uint32_t CPageAnalysisResult_GetPageOrientationConfidence(void *h, idrs_exception *e)
+{
+    idrs_obj *o = need(h, e, "CPageAnalysisResult_GetPageOrientationConfidence");
+    return o ? (uint32_t)prop_int(o, "PageOrientationConfidence", 0) : 0;
+}
+
+EXPORT SkewInfo CPageAnalysisResult_GetSkew(void *h, idrs_exception *e)
+{
+    idrs_obj *o = need(h, e, "CPageAnalysisResult_GetSkew");
+    IDRS_POINT p = o ? prop_point(o, "Skew") : (IDRS_POINT){0, 0};
+    return (SkewInfo){p.iX, p.iY};
+}
+
+EXPORT void *CPageAnalysisResult_GetLanguages(void *h, idrs_exception *e)
+{
+    idrs_obj *o = need(h, e, "CPageAnalysisResult_GetLanguages");
+    return o ? handle_new(prop_array(o, "Languages", ARR_LANGCAND)) : NULL;
+}
+
+/* The skew angle in degrees */
+EXPORT double CPageAnalysisResult_ComputeSkewAngle(SkewInfo *s, idrs_exception *e)
+{
+    if (!s)
+    {
+        idrs_fail(e, IDRS_ERROR_NULL_OBJECT, "CPageAnalysisResult_ComputeSkewAngle");
+        return 0;
+    }
+    return s->X == 0 && s->Y == 0 ? 0 : atan2(s->Y, s->X) * 180 / M_PI;
+}
+
+/* ---- Analysis --------------------------------------------------------------------------- */
+typedef struct { int32_t x, y; } pix;
+
+/* Variance over squared mean of the counts of dark pixels along rows (vertical = 0) or columns */
+static double profile_spread(const pix *p, size_t n, uint32_t len, int vertical)
+{
+    uint32_t *c = calloc(len + 1, sizeof *c);
+    uint32_t lo = len, hi = 0;
+    for (size_t i = 0; i < n; i++)
+    {
+        uint32_t k = (uint32_t)(vertical ? p[i].x : p[i].y);
+        c[k]++;
+        if (k < lo) lo = k;
+        if (k > hi) hi = k;
+    }
+    double s = 0, s2 = 0, m = hi >= lo ? hi - lo + 1 : 1;
+    for (uint32_t k = lo; k <= hi && n; k++)
+        s += c[k], s2 += (double)c[k] * c[k];
+    free(c);
+    return s ? m * s2 / (s * s) - 1 : 0;
+}
+
+/* Turns the points of a w x h image by k quarter turns clockwise */
+static void turn_points(pix *p, size_t n, uint32_t w, uint32_t h, int k)
+{
+    for (size_t i = 0; i < n; i++)
+    {
+        pix q = p[i];
+        if (k == 1) p[i] = (pix){(int32_t)h - 1 - q.y, q.x};
+        if (k == 2) p[i] = (pix){(int32_t)w - 1 - q.x, (int32_t)h - 1 - q.y};
+        if (k == 3) p[i] = (pix){q.y, (int32_t)w - 1 - q.x};
+    }
+}
+
+/* Quarter turns clockwise that make a page of orientation o upright */
+static int upright_turns(int32_t o)
+{
+    return o == LANDSCAPE ? 3 : o == UPSIDE_DOWN ? 2 : o == SEASCAPE ? 1 : 0;
+}
+
+/* The slope (tan) of the sharpest row profile, the smallest one among equals */
+static double find_skew(const pix *p, size_t n, uint32_t w, uint32_t h)
+{
+    double best = 0, best_score = -1;
+    int32_t span = (int32_t)(h + w) + 2;
+    uint32_t *c = malloc(sizeof *c * (2 * span + 1));
+    for (int step = 0; step <= 2 * 60; step++)
+    {
+        double t = tan((step % 2 ? -1 : 1) * ((step + 1) / 2) * 0.25 * M_PI / 180);
+        memset(c, 0, sizeof *c * (2 * span + 1));
+        double score = 0;
+        for (size_t i = 0; i < n; i++)
+        {
+            int32_t k = (int32_t)lround(p[i].y - p[i].x * t) + span;
+            score += 2.0 * c[k] + 1; /* keeps the sum of the squares of the counts */
+            c[k]++;
+        }
+        if (score > best_score)
+            best_score = score, best = t;
+    }
+    free(c);
+    return best;
+}
+
+/* Copies the pixels of im into a new buffer */
+static uint8_t *pixels_copy(const idrs_image *im, size_t *bpp)
+{
+    *bpp = im->mode == COLOR_COLOR ? 3 : 1;
+    size_t n = (size_t)im->w * im->h * *bpp;
+    uint8_t *b = malloc(n ? n : 1);
+    memcpy(b, im->px, n);
+    return b;
+}
+
+/* Turns the image by k quarter turns clockwise, in place */
+static void turn_image(idrs_obj *img, int k)
+{
+    idrs_image *im = image_of(img);
+    if (!im || k == 0)
+        return;
+    size_t bpp;
+    uint32_t w = im->w, h = im->h;
+    uint8_t *old = pixels_copy(im, &bpp);
+    image_reset(img, k == 2 ? w : h, k == 2 ? h : w, im->mode, im->dpi);
+    im = image_of(img);
+    for (uint32_t y = 0; y < h; y++)
+        for (uint32_t x = 0; x < w; x++)
+        {
+            pix q = {(int32_t)x, (int32_t)y};
+            turn_points(&q, 1, w, h, k);
+            memcpy(im->px + ((size_t)q.y * im->w + q.x) * bpp, old + ((size_t)y * w + x) * bpp, bpp);
+        }
+    free(old);
+}
+
+/* Shears the slope t away: column x moves up by (x - w/2) * t, in place */
+static void unshear_image(idrs_obj *img, double t)
+{
+    idrs_image *im = image_of(img);
+    if (!im || t == 0)
+        return;
+    size_t bpp;
+    uint8_t *old = pixels_copy(im, &bpp);
+    memset(im->px, im->mode == COLOR_BW ? 0 : 255, (size_t)im->w * im->h * bpp);
+    for (uint32_t x = 0; x < im->w; x++)
+    {
+        int32_t d = (int32_t)lround(((double)x - im->w / 2.0) * t);
+        for (uint32_t y = 0; y < im->h; y++)
+        {
+            int64_t sy = (int64_t)y + d;
+            if (sy >= 0 && sy < im->h)
+                memcpy(im->px + ((size_t)y * im->w + x) * bpp, old + ((size_t)sy * im->w + x) * bpp, bpp);
+        }
+    }
+    free(old);
+}
+
+static int allowed(const idrs_obj *list, int32_t v)
+{
+    for (uint32_t i = 0; i < arr_count(list); i++)
+        if (arr_int_at(list, i) == v)
+            return 1;
+    return 0;
+}
+
+/* Analyses the image img with the parameters par (may be NULL) into a new CPageAnalysisResult */
+static idrs_obj *analyze(idrs_obj *img, const idrs_obj *par, idrs_obj *cb, idrs_exception *e, const char *where)
+{
+    const idrs_image *im = image_of(img);
+    if (!im)
+    {
+        idrs_fail(e, img ? IDRS_ERROR_INVALID_ARGS : IDRS_ERROR_NULL_OBJECT, where);
+        return NULL;
+    }
+    if (!progress(cb, 0, e, where))
+        return NULL;
+    size_t n = 0;
+    pix *p = malloc(sizeof *p * ((size_t)im->w * im->h + 1));
+    for (uint32_t y = 0; y < im->h; y++)
+        for (uint32_t x = 0; x < im->w; x++)
+            if (img_dark(im, x, y))
+                p[n++] = (pix){(int32_t)x, (int32_t)y};
+    idrs_obj *r = obj_new("CPageAnalysisResult");
+    int32_t orient = PORTRAIT;
+    if (prop_int(par, "DetectOrientation", 0) && n)
+    {
+        double rows = profile_spread(p, n, im->h, 0), cols = profile_spread(p, n, im->w, 1);
+        orient = cols > rows ? LANDSCAPE : PORTRAIT;
+        const idrs_obj *ok = prop_obj(par, "Orientations");
+        if (arr_count(ok) && !allowed(ok, orient))
+            orient = allowed(ok, orient + 2) ? orient + 2 : arr_int_at(ok, 0);
+        double hi = rows > cols ? rows : cols, lo = rows > cols ? cols : rows;
+        set_int(r, "PageOrientationConfidence", hi > 0 ? lround(100 * (hi - lo) / hi) : 0);
+    }
+    set_int(r, "PageOrientation", orient);
+    int ok = progress(cb, 33, e, where);
+    if (ok && prop_int(par, "SkewDetection", 0) && n)
+    {
+        int k = upright_turns(orient);
+        turn_points(p, n, im->w, im->h, k);
+        double t = find_skew(p, n, k % 2 ? im->h : im->w, k % 2 ? im->w : im->h);
+        set_point(r, "Skew", (IDRS_POINT){1000, (int32_t)lround(1000 * t)});
+    }
+    ok = ok && progress(cb, 66, e, where);
+    if (ok && prop_int(par, "DetectLanguage", 0) && n)
+    {
+        idrs_obj *langs = prop_obj(par, "AllowedLanguages");
+        void *all = NULL;
+        if (!arr_count(langs))
+            langs = O(all = CLngUtils_GetLanguageDetectionSupportedLanguages(e));
+        idrs_obj *cand = prop_array(r, "Languages", ARR_LANGCAND);
+        for (uint32_t i = 0; i < arr_count(langs); i++)
+            arr_add_langcand(cand, (LanguageCandidate){arr_int_at(langs, i), 100 / arr_count(langs)});
+        handle_destroy(all);
+    }
+    free(p);
+    if (!ok || !progress(cb, 100, e, where))
+    {
+        obj_release(r);
+        return NULL;
+    }
+    return r;
+}
+
+/* The image a page is analysed from: its work image, else its source image */
+static idrs_obj *page_image(const idrs_obj *page)
+{
+    idrs_obj *img = prop_obj(page, "WorkImage");
+    return img ? img : prop_obj(page, "SourceImage");
+}
+
+/* Analyses the page; with update, applies the result to it */
+static idrs_obj *analyze_page(idrs_obj *page, const idrs_obj *par, int update, idrs_obj *cb, idrs_exception *e, const char *where)
+{
+    idrs_obj *img = page_image(page), *r = analyze(img, par, cb, e, where);
+    if (!r || !update)
+        return r;
+    int32_t orient = (int32_t)prop_int(r, "PageOrientation", PORTRAIT);
+    IDRS_POINT skew = prop_point(r, "Skew");
+    turn_image(img, upright_turns(orient));
+    unshear_image(img, skew.iX ? (double)skew.iY / skew.iX : 0);
+    idrs_obj *content = prop_obj_new(page, "PageContent", "CPageContent");
+    set_int(prop_obj_new(content, "Metadata", "CPageMetadata"), "OriginalOrientation", orient);
+    idrs_obj *langs = prop_obj(r, "Languages");
+    if (arr_count(langs))
+        set_int(content, "PageMainLanguage", arr_langcand_at(langs, 0).evLanguage);
+    return r;
+}
+
+EXPORT void *CPageAnalysis_Create(void *idrs, idrs_exception *e)
+{
+    idrs_obj *o = obj_new("CPageAnalysis");
+    prop_obj_new(o, "PageAnalysisParams", "CPageAnalysisParams");
+    return handle_take(o);
+}
+
+EXPORT void *CPageAnalysis_Create2(void *idrs, void *params, idrs_exception *e)
+{
+    void *h = CPageAnalysis_Create(idrs, e);
+    if (O(params))
+        set_obj(O(h), "PageAnalysisParams", O(params));
+    return h;
+}
+
+EXPORT void CPageAnalysis_Destroy(void *h, idrs_exception *e) { handle_destroy(h); }
+PROP_OBJ(CPageAnalysis, PageAnalysisParams)
+PROP_OBJ(CPageAnalysis, ProgressCallback)
+
+EXPORT void *CPageAnalysis_AnalyzePage(void *h, void *image, idrs_exception *e)
+{
+    idrs_obj *o = need(h, e, "CPageAnalysis_AnalyzePage");
+    if (!o)
+        return NULL;
+    return handle_take(analyze(O(image), prop_obj(o, "PageAnalysisParams"), prop_obj(o, "ProgressCallback"), e, "CPageAnalysis_AnalyzePage"));
+}
+
+EXPORT void *CPageAnalysis_AnalyzePage2(void *h, void *page, int32_t update, idrs_exception *e)
+{
+    idrs_obj *o = need(h, e, "CPageAnalysis_AnalyzePage2"), *p = need(page, e, "CPageAnalysis_AnalyzePage2");
+    if (!o || !p)
+        return NULL;
+    return handle_take(analyze_page(p, prop_obj(o, "PageAnalysisParams"), update, prop_obj(o, "ProgressCallback"), e, "CPageAnalysis_AnalyzePage2"));
+}
+
+/* ---- The page pipeline ---------------------------------------------------------------- */
+EXPORT void *CPageProcessing_Create(void *idrs, idrs_exception *e)
+{
+    return handle_take(obj_new("CPageProcessing"));
+}
+
+EXPORT void CPageProcessing_Destroy(void *h, idrs_exception *e) { handle_destroy(h); }
+PROP_OBJ(CPageProcessing, PageAnalysisParams)
+PROP_OBJ(CPageProcessing, BarcodeParams)
+PROP_OBJ(CPageProcessing, OcrParams)
+PROP_OBJ(CPageProcessing, ProgressCallback)
+PROP_INT(CPageProcessing, RunPageAnalysis, int32_t, 0)
+PROP_INT(CPageProcessing, RunBarcodeDetection, int32_t, 0)
+PROP_INT(CPageProcessing, RunTextRecognition, int32_t, 0)
+
+/* Runs on the page, in this order and as the flags say: analysis (which updates the page), barcode
+ * detection and text recognition; the callback gets the share of the steps done after each one. */
+EXPORT void CPageProcessing_ProcessPage(void *h, void *page, idrs_exception *e)
+{
+    static const char *where = "CPageProcessing_ProcessPage";
+    idrs_obj *o = need(h, e, where), *p = need(page, e, where);
+    if (!o || !p)
+        return;
+    idrs_obj *cb = prop_obj(o, "ProgressCallback");
+    int run[3] = {(int)prop_int(o, "RunPageAnalysis", 0), (int)prop_int(o, "RunBarcodeDetection", 0),
+                  (int)prop_int(o, "RunTextRecognition", 0)};
+    uint32_t steps = (run[0] != 0) + (run[1] != 0) + (run[2] != 0), done = 0;
+    if (!progress(cb, 0, e, where))
+        return;
+    if (run[0])
+    {
+        obj_release(analyze_page(p, prop_obj(o, "PageAnalysisParams"), 1, NULL, e, where));
+        if (FAILED(e) || !progress(cb, ++done * 100 / steps, e, where))
+            return;
+    }
+    if (run[1])
+    {
+        if (CBarcodeDetection_Create2 && CBarcodeDetection_DetectBarcodes2 && CBarcodeDetection_Destroy)
+        {
+            ClassPointer bp = {prop_obj(o, "BarcodeParams"), 0};
+            void *det = CBarcodeDetection_Create2(NULL, bp.ptr ? &bp : NULL, e);
+            if (!FAILED(e))
+                CBarcodeDetection_DetectBarcodes2(det, page, e);
+            CBarcodeDetection_Destroy(det, e);
+        }
+        else
+            idrs_log(SEV_WARNING, "%s: no barcode detection in this build, step skipped", where);
+        if (FAILED(e) || !progress(cb, ++done * 100 / steps, e, where))
+            return;
+    }
+    if (run[2])
+    {
+        ClassPointer op = {prop_obj(o, "OcrParams"), 0};
+        void *tr = CTextRecognition_Create2(NULL, op.ptr ? &op : NULL, e);
+        CTextRecognition_RecognizeText2(tr, page, e);
+        CTextRecognition_Destroy(tr, e);
+        if (FAILED(e) || !progress(cb, ++done * 100 / steps, e, where))
+            return;
+    }
+}
