@@ -604,6 +604,11 @@ internal class WGIDRSObjArray : WrapperGlue
             ArrayInterface_AddTail(m_classPointer, xStorage, ref exception);
             if (exception.ErrorCode != 0) throw new CIDRSException(exception);
         }
+        else if (toAdd is IBarcodeEnginePreprocess || toAdd is IBarcodeEnginePostprocess)
+        {
+            ArrayInterface_AddTail(m_classPointer, WGBarcodeEngineOperations.GetPointer(toAdd), ref exception);
+            if (exception.ErrorCode != 0) throw new CIDRSException(exception);
+        }
         else
         {
             dynamic xObject = toAdd;
