@@ -24,6 +24,7 @@ EXPORT void *CTextRecognition_Create2(void *idrs, void *params, idrs_exception *
 EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception *e);
 EXPORT void CTextRecognition_Destroy(void *h, idrs_exception *e);
 /* Barcode detection (barcodes area): weak, so that the pipeline skips it while it is missing */
+EXPORT void *CBarcodeDetection_Create(void *idrs, idrs_exception *e) __attribute__((weak));
 EXPORT void *CBarcodeDetection_Create2(void *idrs, void *params, idrs_exception *e) __attribute__((weak));
 EXPORT void CBarcodeDetection_DetectBarcodes2(void *h, void *page, idrs_exception *e) __attribute__((weak));
 EXPORT void CBarcodeDetection_Destroy(void *h, idrs_exception *e) __attribute__((weak));
@@ -371,10 +372,10 @@ EXPORT void CPageProcessing_ProcessPage(void *h, void *page, idrs_exception *e)
     }
     if (run[1])
     {
-        if (CBarcodeDetection_Create2 && CBarcodeDetection_DetectBarcodes2 && CBarcodeDetection_Destroy)
+        if (CBarcodeDetection_Create && CBarcodeDetection_Create2 && CBarcodeDetection_DetectBarcodes2 && CBarcodeDetection_Destroy)
         {
             ClassPointer bp = {prop_obj(o, "BarcodeParams"), 0};
-            void *det = CBarcodeDetection_Create2(NULL, bp.ptr ? &bp : NULL, e);
+            void *det = bp.ptr ? CBarcodeDetection_Create2(NULL, &bp, e) : CBarcodeDetection_Create(NULL, e);
             if (!FAILED(e))
                 CBarcodeDetection_DetectBarcodes2(det, page, e);
             CBarcodeDetection_Destroy(det, e);
