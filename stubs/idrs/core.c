@@ -430,6 +430,7 @@ idrs_obj *prop_array(idrs_obj *o, const char *name, int kind)
 }
 
 uint32_t arr_count(const idrs_obj *a) { return AD(a) ? AD(a)->n : 0; }
+int arr_kind(const idrs_obj *a) { return AD(a) ? AD(a)->kind : ARR_OBJ; }
 
 static int arr_valid(const idrs_obj *a, uint32_t i) { return AD(a) && i < AD(a)->n; }
 

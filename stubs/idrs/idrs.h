@@ -165,6 +165,7 @@ enum { ARR_OBJ, ARR_INT, ARR_POINT, ARR_LANGCAND };
 idrs_obj *array_new(int kind);
 idrs_obj *prop_array(idrs_obj *o, const char *name, int kind);  /* get, or create empty and store */
 uint32_t arr_count(const idrs_obj *a);                          /* 0 for NULL */
+int arr_kind(const idrs_obj *a);                                /* ARR_*, the kind given to array_new */
 idrs_obj *arr_obj_at(const idrs_obj *a, uint32_t i);             /* borrowed */
 int32_t arr_int_at(const idrs_obj *a, uint32_t i);
 IDRS_POINT arr_point_at(const idrs_obj *a, uint32_t i);
