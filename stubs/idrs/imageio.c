@@ -11,6 +11,7 @@
 #include "idrs.h"
 #include "imageio.h"
 #include <ctype.h>
+#include <pthread.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -487,9 +488,11 @@ typedef struct
 static idrs_obj *g_default;     /* the stand-in's own plugin, with no callbacks */
 static idrs_obj *g_default_caps;
 static idrs_obj *g_plugins;     /* the registered plugins, in order */
+static pthread_mutex_t g_plugins_lock = PTHREAD_MUTEX_INITIALIZER;
 
 static idrs_obj *default_plugin(void)
 {
+    pthread_mutex_lock(&g_plugins_lock);
     if (!g_default)
     {
         g_default = obj_new("IBaseImagePlugin");
@@ -505,6 +508,7 @@ static idrs_obj *default_plugin(void)
             obj_release(c);
         }
     }
+    pthread_mutex_unlock(&g_plugins_lock);
     return g_default;
 }
 
@@ -513,6 +517,18 @@ static idrs_obj *registry(void)
     if (!g_plugins)
         g_plugins = array_new(ARR_OBJ);
     return g_plugins;
+}
+
+/* A copy of the registered plugins (a new reference): a callback may change the registry, and
+ * images may be loaded on other threads */
+static idrs_obj *plugins_copy(void)
+{
+    idrs_obj *a = array_new(ARR_OBJ);
+    pthread_mutex_lock(&g_plugins_lock);
+    for (uint32_t i = 0; i < arr_count(registry()); i++)
+        arr_add_obj(a, arr_obj_at(registry(), i));
+    pthread_mutex_unlock(&g_plugins_lock);
+    return a;
 }
 
 static void plugin_free(idrs_obj *o) { free(o->data); }
@@ -654,33 +670,48 @@ EXPORT int32_t IBaseImagePlugin_SaveImage(void *h, void *img, void *stream, void
 EXPORT void CImagePluginManager_RegisterPlugin(void *h, idrs_exception *e)
 {
     idrs_obj *p = plugin_need(h, e, "CImagePluginManager_RegisterPlugin");
+    pthread_mutex_lock(&g_plugins_lock);
     if (p)
         arr_add_obj(registry(), p);
+    pthread_mutex_unlock(&g_plugins_lock);
 }
 
-EXPORT uint32_t CImagePluginManager_GetPluginCount(idrs_exception *e) { return arr_count(registry()); }
+EXPORT uint32_t CImagePluginManager_GetPluginCount(idrs_exception *e)
+{
+    idrs_obj *a = plugins_copy();
+    uint32_t n = arr_count(a);
+    obj_release(a);
+    return n;
+}
 
 EXPORT void *CImagePluginManager_GetAt(uint32_t i, idrs_exception *e)
 {
-    if (i >= arr_count(registry()))
-    {
+    idrs_obj *a = plugins_copy();
+    void *h = handle_new(arr_obj_at(a, i));
+    if (i >= arr_count(a))
         idrs_fail(e, IDRS_ERROR_OUT_OF_RANGE, "CImagePluginManager_GetAt");
-        return NULL;
-    }
-    return handle_new(arr_obj_at(registry(), i));
+    obj_release(a);
+    return h;
 }
 
 EXPORT void CImagePluginManager_RemoveAt(uint32_t i, idrs_exception *e)
 {
+    pthread_mutex_lock(&g_plugins_lock);
     void *ha = handle_new(registry());
     ArrayInterface_RemoveAt(ha, i, 1, e);
     handle_destroy(ha);
+    pthread_mutex_unlock(&g_plugins_lock);
 }
 
-EXPORT void CImagePluginManager_RemoveAll(idrs_exception *e) { arr_clear(registry()); }
+EXPORT void CImagePluginManager_RemoveAll(idrs_exception *e)
+{
+    pthread_mutex_lock(&g_plugins_lock);
+    arr_clear(registry());
+    pthread_mutex_unlock(&g_plugins_lock);
+}
 
 /* The plugins are released: none is asked any more */
-EXPORT void CImagePluginManager_Unload(idrs_exception *e) { arr_clear(registry()); }
+EXPORT void CImagePluginManager_Unload(idrs_exception *e) { CImagePluginManager_RemoveAll(e); }
 
 EXPORT void *CImagePluginManager_GetDefaultPlugin(idrs_exception *e) { return handle_new(default_plugin()); }
 
@@ -696,9 +727,7 @@ idrs_obj *imageio_load(void *stream, const char *path, uint32_t index, int as_pa
         return NULL;
     }
     uint64_t start = bs_seek(s, 0, SEEK_CURRENT);
-    idrs_obj *img = NULL, *plugins = array_new(ARR_OBJ); /* a copy: a callback may change the registry */
-    for (uint32_t i = 0; i < arr_count(registry()); i++)
-        arr_add_obj(plugins, arr_obj_at(registry(), i));
+    idrs_obj *img = NULL, *plugins = plugins_copy();
     int done = 0;
     for (uint32_t i = 0; i < arr_count(plugins) && !done; i++)
     {
@@ -787,9 +816,10 @@ static void imageio_save(idrs_obj *io, idrs_obj *img, void *stream, const char *
     else
     {
         int done = 0;
-        for (uint32_t i = 0; i < arr_count(registry()) && !done; i++)
+        idrs_obj *plugins = plugins_copy();
+        for (uint32_t i = 0; i < arr_count(plugins) && !done; i++)
         {
-            idrs_obj *p = obj_retain(arr_obj_at(registry(), i));
+            idrs_obj *p = arr_obj_at(plugins, i);
             idrs_obj *cap = find_capability(plugin_caps(p), fmt, 2);
             if (cap)
             {
@@ -798,8 +828,8 @@ static void imageio_save(idrs_obj *io, idrs_obj *img, void *stream, const char *
                 if (!plugin_save(p, img, s, own ? own : opts))
                     idrs_fail(e, IDRS_ERROR_FAILURE, where);
             }
-            obj_release(p);
         }
+        obj_release(plugins);
         if (!done)
             pnm_write(s, img, e, where);
     }

@@ -226,6 +226,7 @@ namespace IDRSNET.Tests
                 Assert.Equal(1u, io.GetPageCount(path));
                 using (FileStream file = File.OpenRead(path))
                     Assert.True(CImagePluginManager.GetAt(0).CanLoadFile(file));
+                Assert.True(CImagePluginManager.DefaultPlugin.GetCapabilities().CanSave(new CImageSaveOptions(ImageFormat.Tiff)));
 
                 CImagePluginManager.RemoveAt(0);
                 Assert.Equal(0u, CImagePluginManager.PluginCount);
