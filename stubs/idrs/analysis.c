@@ -4,12 +4,12 @@
  *
  * Orientation: text lines run along the axis whose projection profile of dark pixels varies most;
  * lines that run vertically mean a Landscape page (Portrait otherwise), kept to the allowed
- * orientations. Skew: in the upright page, the slope (within 15 degrees, by 1/4 degree) whose
- * projection profile is the sharpest, reported as SkewInfo {X = 1000, Y = 1000 * tan(angle)};
- * Y > 0 means lines that go down to the right. Languages: the allowed languages (all the languages
- * detection supports when none is given), sharing the confidence evenly, when the page has ink.
- * Updating a page turns its work image upright, shears its skew away, and records the original
- * orientation (page metadata) and the first language found (page main language).
+ * orientations. Skew: what the stand-in's deskew (CDeskew) finds in the page turned upright (by
+ * CRotate.CorrectOrientation): SkewInfo {X = 1000, Y = 1000 * tan(angle)}, Y > 0 for lines that go
+ * down to the right. Languages: the allowed languages (all the languages detection supports when
+ * none is given), sharing the confidence evenly, when the page has ink. Updating a page turns its
+ * work image upright and corrects its skew (with the DimensionAdjust asked), and records the
+ * original orientation (page metadata) and the first language found (page main language).
  */
 #include "idrs.h"
 #include <math.h>
@@ -23,6 +23,17 @@ EXPORT void *CLngUtils_GetLanguageDetectionSupportedLanguages(idrs_exception *e)
 EXPORT void *CTextRecognition_Create2(void *idrs, void *params, idrs_exception *e);
 EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception *e);
 EXPORT void CTextRecognition_Destroy(void *h, idrs_exception *e);
+EXPORT void *CImage_Clone(void *h, idrs_exception *e);
+EXPORT void CImage_Destroy(void *h, idrs_exception *e);
+EXPORT void *CRotate_Create(void *idrs, idrs_exception *e);
+EXPORT void CRotate_CorrectOrientation(void *h, void *img, int32_t o, idrs_exception *e);
+EXPORT void CRotate_Destroy(void *h, idrs_exception *e);
+typedef struct { int32_t X, Y; } SkewInfo;
+EXPORT void *CDeskew_Create(void *idrs, idrs_exception *e);
+EXPORT SkewInfo CDeskew_DetectSkewAngle(void *h, void *img, idrs_exception *e);
+EXPORT void CDeskew_CorrectSkewAngle(void *h, void *img, SkewInfo *s, idrs_exception *e);
+EXPORT void CDeskew_SetDimensionAdjust(void *h, int32_t v, idrs_exception *e);
+EXPORT void CDeskew_Destroy(void *h, idrs_exception *e);
 /* Barcode detection (barcodes area): weak, so that the pipeline skips it while it is missing */
 EXPORT void *CBarcodeDetection_Create(void *idrs, idrs_exception *e) __attribute__((weak));
 EXPORT void *CBarcodeDetection_Create2(void *idrs, void *params, idrs_exception *e) __attribute__((weak));
@@ -30,7 +41,6 @@ EXPORT void CBarcodeDetection_DetectBarcodes2(void *h, void *page, idrs_exceptio
 EXPORT void CBarcodeDetection_Destroy(void *h, idrs_exception *e) __attribute__((weak));
 
 enum { PORTRAIT = 0, LANDSCAPE = 1, UPSIDE_DOWN = 2, SEASCAPE = 3 }; /* PageOrientation */
-typedef struct { int32_t X, Y; } SkewInfo;
 
 /* Reports pct to the callback cb (may be NULL) and checks its abort flag: 0 when aborted */
 static int progress(idrs_obj *cb, uint32_t pct, idrs_exception *e, const char *where)
@@ -113,99 +123,30 @@ static double profile_spread(const pix *p, size_t n, uint32_t len, int vertical)
     return s ? m * s2 / (s * s) - 1 : 0;
 }
 
-/* Turns the points of a w x h image by k quarter turns clockwise */
-static void turn_points(pix *p, size_t n, uint32_t w, uint32_t h, int k)
+/* Turns the image img upright from orientation o (CRotate) */
+static void turn_upright(const idrs_obj *idrs, idrs_obj *img, int32_t o, idrs_exception *e)
 {
-    for (size_t i = 0; i < n; i++)
-    {
-        pix q = p[i];
-        if (k == 1) p[i] = (pix){(int32_t)h - 1 - q.y, q.x};
-        if (k == 2) p[i] = (pix){(int32_t)w - 1 - q.x, (int32_t)h - 1 - q.y};
-        if (k == 3) p[i] = (pix){q.y, (int32_t)w - 1 - q.x};
-    }
-}
-
-/* Quarter turns clockwise that make a page of orientation o upright */
-static int upright_turns(int32_t o)
-{
-    return o == LANDSCAPE ? 3 : o == UPSIDE_DOWN ? 2 : o == SEASCAPE ? 1 : 0;
-}
-
-/* The slope (tan) of the sharpest row profile, the smallest one among equals */
-static double find_skew(const pix *p, size_t n, uint32_t w, uint32_t h)
-{
-    double best = 0, best_score = -1;
-    int32_t span = (int32_t)(h + w) + 2;
-    uint32_t *c = malloc(sizeof *c * (2 * span + 1));
-    for (int step = 0; step <= 2 * 60; step++)
-    {
-        double t = tan((step % 2 ? -1 : 1) * ((step + 1) / 2) * 0.25 * M_PI / 180);
-        memset(c, 0, sizeof *c * (2 * span + 1));
-        double score = 0;
-        for (size_t i = 0; i < n; i++)
-        {
-            int32_t k = (int32_t)lround(p[i].y - p[i].x * t) + span;
-            score += 2.0 * c[k] + 1; /* keeps the sum of the squares of the counts */
-            c[k]++;
-        }
-        if (score > best_score)
-            best_score = score, best = t;
-    }
-    free(c);
-    return best;
-}
-
-/* Copies the pixels of im into a new buffer */
-static uint8_t *pixels_copy(const idrs_image *im, size_t *bpp)
-{
-    *bpp = im->mode == COLOR_COLOR ? 3 : 1;
-    size_t n = (size_t)im->w * im->h * *bpp;
-    uint8_t *b = malloc(n ? n : 1);
-    memcpy(b, im->px, n);
-    return b;
-}
-
-/* Turns the image by k quarter turns clockwise, in place */
-static void turn_image(idrs_obj *img, int k)
-{
-    idrs_image *im = image_of(img);
-    if (!im || k == 0)
+    ClassPointer ih = {(idrs_obj *)idrs, 0}, h = {img, 0};
+    if (o == PORTRAIT)
         return;
-    size_t bpp;
-    uint32_t w = im->w, h = im->h;
-    uint8_t *old = pixels_copy(im, &bpp);
-    image_reset(img, k == 2 ? w : h, k == 2 ? h : w, im->mode, im->dpi);
-    im = image_of(img);
-    for (uint32_t y = 0; y < h; y++)
-        for (uint32_t x = 0; x < w; x++)
-        {
-            pix q = {(int32_t)x, (int32_t)y};
-            turn_points(&q, 1, w, h, k);
-            memcpy(im->px + ((size_t)q.y * im->w + q.x) * bpp, old + ((size_t)y * w + x) * bpp, bpp);
-        }
-    free(old);
+    void *rot = CRotate_Create(&ih, e);
+    CRotate_CorrectOrientation(rot, &h, o, e);
+    CRotate_Destroy(rot, e);
 }
 
-/* Shears the slope t away: column x moves up by (x - w/2) * t, in place */
-static void unshear_image(idrs_obj *img, double t)
+/* The skew (CDeskew) of the image img once turned upright from orientation o */
+static SkewInfo upright_skew(const idrs_obj *idrs, idrs_obj *img, int32_t o, idrs_exception *e)
 {
-    idrs_image *im = image_of(img);
-    if (!im || t == 0)
-        return;
-    size_t bpp;
-    uint8_t *old = pixels_copy(im, &bpp);
-    memset(im->px, im->mode == COLOR_BW ? 0 : 255, (size_t)im->w * im->h * bpp);
-    for (uint32_t x = 0; x < im->w; x++)
-    {
-        int32_t d = (int32_t)lround(((double)x - im->w / 2.0) * t);
-        for (uint32_t y = 0; y < im->h; y++)
-        {
-            int64_t sy = (int64_t)y + d;
-            if (sy >= 0 && sy < im->h)
-                memcpy(im->px + ((size_t)y * im->w + x) * bpp, old + ((size_t)sy * im->w + x) * bpp, bpp);
-        }
-    }
-    free(old);
+    ClassPointer ih = {(idrs_obj *)idrs, 0}, h = {img, 0};
+    void *up = o == PORTRAIT ? NULL : CImage_Clone(&h, e);
+    turn_upright(idrs, O(up), o, e);
+    void *desk = CDeskew_Create(&ih, e);
+    SkewInfo s = {0, 0};
+    if (!FAILED(e))
+        s = CDeskew_DetectSkewAngle(desk, up ? up : &h, e);
+    CDeskew_Destroy(desk, e);
+    CImage_Destroy(up, e);
+    return s;
 }
 
 static int allowed(const idrs_obj *list, int32_t v)
@@ -217,7 +158,7 @@ static int allowed(const idrs_obj *list, int32_t v)
 }
 
 /* Analyses the image img with the parameters par (may be NULL) into a new CPageAnalysisResult */
-static idrs_obj *analyze(idrs_obj *img, const idrs_obj *par, idrs_obj *cb, idrs_exception *e, const char *where)
+static idrs_obj *analyze(const idrs_obj *idrs, idrs_obj *img, const idrs_obj *par, idrs_obj *cb, idrs_exception *e, const char *where)
 {
     const idrs_image *im = image_of(img);
     if (!im)
@@ -249,10 +190,9 @@ static idrs_obj *analyze(idrs_obj *img, const idrs_obj *par, idrs_obj *cb, idrs_
     int ok = progress(cb, 33, e, where);
     if (ok && prop_int(par, "SkewDetection", 0) && n)
     {
-        int k = upright_turns(orient);
-        turn_points(p, n, im->w, im->h, k);
-        double t = find_skew(p, n, k % 2 ? im->h : im->w, k % 2 ? im->w : im->h);
-        set_point(r, "Skew", (IDRS_POINT){1000, (int32_t)lround(1000 * t)});
+        SkewInfo s = upright_skew(idrs, img, orient, e);
+        set_point(r, "Skew", (IDRS_POINT){s.X, s.Y});
+        ok = !FAILED(e);
     }
     ok = ok && progress(cb, 66, e, where);
     if (ok && prop_int(par, "DetectLanguage", 0) && n)
@@ -283,15 +223,25 @@ static idrs_obj *page_image(const idrs_obj *page)
 }
 
 /* Analyses the page; with update, applies the result to it */
-static idrs_obj *analyze_page(idrs_obj *page, const idrs_obj *par, int update, idrs_obj *cb, idrs_exception *e, const char *where)
+static idrs_obj *analyze_page(const idrs_obj *idrs, idrs_obj *page, const idrs_obj *par, int update, idrs_obj *cb, idrs_exception *e, const char *where)
 {
-    idrs_obj *img = page_image(page), *r = analyze(img, par, cb, e, where);
+    idrs_obj *img = page_image(page), *r = analyze(idrs, img, par, cb, e, where);
     if (!r || !update)
         return r;
     int32_t orient = (int32_t)prop_int(r, "PageOrientation", PORTRAIT);
-    IDRS_POINT skew = prop_point(r, "Skew");
-    turn_image(img, upright_turns(orient));
-    unshear_image(img, skew.iX ? (double)skew.iY / skew.iX : 0);
+    IDRS_POINT p = prop_point(r, "Skew");
+    SkewInfo skew = {p.iX, p.iY};
+    ClassPointer ih = {(idrs_obj *)idrs, 0}, h = {img, 0};
+    turn_upright(idrs, img, orient, e);
+    void *desk = CDeskew_Create(&ih, e);
+    CDeskew_SetDimensionAdjust(desk, (int32_t)prop_int(par, "DimensionAdjust", 0), e);
+    CDeskew_CorrectSkewAngle(desk, &h, &skew, e);
+    CDeskew_Destroy(desk, e);
+    if (FAILED(e))
+    {
+        obj_release(r);
+        return NULL;
+    }
     idrs_obj *content = prop_obj_new(page, "PageContent", "CPageContent");
     set_int(prop_obj_new(content, "Metadata", "CPageMetadata"), "OriginalOrientation", orient);
     idrs_obj *langs = prop_obj(r, "Languages");
@@ -303,6 +253,7 @@ static idrs_obj *analyze_page(idrs_obj *page, const idrs_obj *par, int update, i
 EXPORT void *CPageAnalysis_Create(void *idrs, idrs_exception *e)
 {
     idrs_obj *o = obj_new("CPageAnalysis");
+    set_obj(o, "IDRS", O(idrs));
     prop_obj_new(o, "PageAnalysisParams", "CPageAnalysisParams");
     return handle_take(o);
 }
@@ -324,7 +275,7 @@ EXPORT void *CPageAnalysis_AnalyzePage(void *h, void *image, idrs_exception *e)
     idrs_obj *o = need(h, e, "CPageAnalysis_AnalyzePage");
     if (!o)
         return NULL;
-    return handle_take(analyze(O(image), prop_obj(o, "PageAnalysisParams"), prop_obj(o, "ProgressCallback"), e, "CPageAnalysis_AnalyzePage"));
+    return handle_take(analyze(prop_obj(o, "IDRS"), O(image), prop_obj(o, "PageAnalysisParams"), prop_obj(o, "ProgressCallback"), e, "CPageAnalysis_AnalyzePage"));
 }
 
 EXPORT void *CPageAnalysis_AnalyzePage2(void *h, void *page, int32_t update, idrs_exception *e)
@@ -332,13 +283,15 @@ EXPORT void *CPageAnalysis_AnalyzePage2(void *h, void *page, int32_t update, idr
     idrs_obj *o = need(h, e, "CPageAnalysis_AnalyzePage2"), *p = need(page, e, "CPageAnalysis_AnalyzePage2");
     if (!o || !p)
         return NULL;
-    return handle_take(analyze_page(p, prop_obj(o, "PageAnalysisParams"), update, prop_obj(o, "ProgressCallback"), e, "CPageAnalysis_AnalyzePage2"));
+    return handle_take(analyze_page(prop_obj(o, "IDRS"), p, prop_obj(o, "PageAnalysisParams"), update, prop_obj(o, "ProgressCallback"), e, "CPageAnalysis_AnalyzePage2"));
 }
 
 /* ---- The page pipeline ---------------------------------------------------------------- */
 EXPORT void *CPageProcessing_Create(void *idrs, idrs_exception *e)
 {
-    return handle_take(obj_new("CPageProcessing"));
+    idrs_obj *o = obj_new("CPageProcessing");
+    set_obj(o, "IDRS", O(idrs));
+    return handle_take(o);
 }
 
 EXPORT void CPageProcessing_Destroy(void *h, idrs_exception *e) { handle_destroy(h); }
@@ -366,7 +319,7 @@ EXPORT void CPageProcessing_ProcessPage(void *h, void *page, idrs_exception *e)
         return;
     if (run[0])
     {
-        obj_release(analyze_page(p, prop_obj(o, "PageAnalysisParams"), 1, NULL, e, where));
+        obj_release(analyze_page(prop_obj(o, "IDRS"), p, prop_obj(o, "PageAnalysisParams"), 1, NULL, e, where));
         if (FAILED(e) || !progress(cb, ++done * 100 / steps, e, where))
             return;
     }

@@ -103,6 +103,7 @@ namespace IDRSNET.Tests
             result = analysis.AnalyzePage(page, true);
             Assert.Equal(PageOrientation.Landscape, result.PageOrientation);
             Assert.Equal((200u, 300u), (page.WorkImage.Width, page.WorkImage.Height));
+            Assert.Equal(PageOrientation.Portrait, analysis.AnalyzePage(page.WorkImage).PageOrientation);
             Assert.Equal(PageOrientation.Landscape, page.PageContent.Metadata.OriginalOrientation);
             Assert.Equal(Language.French, page.PageContent.PageMainLanguage);
         }
