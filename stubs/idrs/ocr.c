@@ -319,6 +319,7 @@ typedef struct
     int32_t lang;
     idrs_obj *cb;
     idrs_exception *e;
+    const char *where;
     uint8_t *seen; /* blob labelling, one byte a pixel */
 } reco;
 
@@ -453,7 +454,7 @@ static idrs_obj *zone_new(reco *c, IDRS_RECT z, int fit, uint32_t pct0, uint32_t
             continue;
         }
         /* one progress step for each line, by its place in the zone */
-        if (!progress(c->cb, pct0 + (uint32_t)((pct1 - pct0) * (int64_t)(y - z.iTop) / (z.iBottom - z.iTop)), c->e, "CTextRecognition_RecognizeText"))
+        if (!progress(c->cb, pct0 + (uint32_t)((pct1 - pct0) * (int64_t)(y - z.iTop) / (z.iBottom - z.iTop)), c->e, c->where))
         {
             obj_release(par);
             return NULL;
@@ -484,11 +485,11 @@ static idrs_obj *zone_new(reco *c, IDRS_RECT z, int fit, uint32_t pct0, uint32_t
     return zone;
 }
 
-/* The first language of a context, English (0) without one */
-static int32_t context_lang(const idrs_obj *ctx)
+/* The first language of a context, lang without one */
+static int32_t context_lang(const idrs_obj *ctx, int32_t lang)
 {
     const idrs_obj *l = prop_obj(ctx, "Languages");
-    return arr_count(l) ? arr_int_at(l, 0) : 0;
+    return arr_count(l) ? arr_int_at(l, 0) : lang;
 }
 
 static IDRS_RECT clip(IDRS_RECT r, const idrs_image *im)
@@ -503,8 +504,9 @@ static IDRS_RECT clip(IDRS_RECT r, const idrs_image *im)
 }
 
 /* Recognises the text of image img with the parameters params (NULL: page recognition) into a new
- * CPageContent: one section and one column over the page, holding the zones. NULL on error. */
-static idrs_obj *recognize(idrs_obj *img, const idrs_obj *params, idrs_obj *cb, idrs_exception *e, const char *where)
+ * CPageContent: one section and one column over the page, holding the zones. The text is in the
+ * first language of the OCR context, lang without one. NULL on error. */
+static idrs_obj *recognize(idrs_obj *img, const idrs_obj *params, int32_t lang, idrs_obj *cb, idrs_exception *e, const char *where)
 {
     const idrs_image *im = image_of(img);
     if (!im)
@@ -512,7 +514,7 @@ static idrs_obj *recognize(idrs_obj *img, const idrs_obj *params, idrs_obj *cb, 
         idrs_fail(e, img ? IDRS_ERROR_INVALID_ARGS : IDRS_ERROR_NULL_OBJECT, where);
         return NULL;
     }
-    reco c = {im, 0, cb, e, calloc((size_t)im->w * im->h + 1, 1)};
+    reco c = {im, lang, cb, e, where, calloc((size_t)im->w * im->h + 1, 1)};
     IDRS_RECT page = {0, 0, (int32_t)im->w, (int32_t)im->h};
     idrs_obj *col = obj_new("CPageColumn");
     set_rect(col, "BoundingBox", page);
@@ -527,7 +529,7 @@ static idrs_obj *recognize(idrs_obj *img, const idrs_obj *params, idrs_obj *cb, 
         for (uint32_t s = 0; ok && s < arr_count(sets); s++)
         {
             const idrs_obj *set = arr_obj_at(sets, s), *zones = prop_obj(set, "Zones");
-            c.lang = context_lang(prop_obj(set, "Context"));
+            c.lang = context_lang(prop_obj(set, "Context"), lang);
             for (uint32_t i = 0; ok && i < arr_count(zones); i++, iz++)
             {
                 const idrs_obj *zd = arr_obj_at(zones, i);
@@ -542,7 +544,7 @@ static idrs_obj *recognize(idrs_obj *img, const idrs_obj *params, idrs_obj *cb, 
     }
     else if (ok)
     {
-        c.lang = context_lang(prop_obj(params, "Context"));
+        c.lang = context_lang(prop_obj(params, "Context"), lang);
         idrs_obj *zone = zone_new(&c, page, 1, 0, 100);
         ok = zone != NULL;
         if (zone && arr_count(prop_obj(arr_obj_at(prop_obj(arr_obj_at(prop_obj(zone, "ParagraphsGroups"), 0), "Paragraphs"), 0), "TextLines")))
@@ -589,7 +591,7 @@ EXPORT void *CTextRecognition_RecognizeText(void *h, void *image, idrs_exception
     idrs_obj *o = need(h, e, "CTextRecognition_RecognizeText");
     if (!o)
         return NULL;
-    return handle_take(recognize(O(image), prop_obj(o, "OcrParams"), prop_obj(o, "ProgressCallback"), e, "CTextRecognition_RecognizeText"));
+    return handle_take(recognize(O(image), prop_obj(o, "OcrParams"), 0, prop_obj(o, "ProgressCallback"), e, "CTextRecognition_RecognizeText"));
 }
 
 /* The image a page is recognised from: its work image, else its source image */
@@ -599,17 +601,19 @@ static idrs_obj *page_image(const idrs_obj *page)
     return img ? img : prop_obj(page, "SourceImage");
 }
 
-/* Recognises the page: its content becomes the text found */
+/* Recognises the page: its content becomes the text found, keeping its metadata; without an OCR
+ * context the text is in the page's main language */
 EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception *e)
 {
     idrs_obj *o = need(h, e, "CTextRecognition_RecognizeText2");
     idrs_obj *p = need(page, e, "CTextRecognition_RecognizeText2");
     if (!o || !p)
         return;
-    idrs_obj *content = recognize(page_image(p), prop_obj(o, "OcrParams"), prop_obj(o, "ProgressCallback"), e, "CTextRecognition_RecognizeText2");
+    idrs_obj *old = prop_obj(p, "PageContent");
+    idrs_obj *content = recognize(page_image(p), prop_obj(o, "OcrParams"), (int32_t)prop_int(old, "PageMainLanguage", 0),
+                                  prop_obj(o, "ProgressCallback"), e, "CTextRecognition_RecognizeText2");
     if (!content)
         return;
-    idrs_obj *old = prop_obj(p, "PageContent");
     if (old && prop_obj(old, "Metadata"))
         set_obj(content, "Metadata", prop_obj(old, "Metadata"));
     set_obj(p, "PageContent", content);
