@@ -59,7 +59,6 @@ uint32_t CPage_GetHeight(void *h, idrs_exception *e);
 uint32_t CPage_GetResolution(void *h, idrs_exception *e);
 void *CDocument_GetPages(void *h, idrs_exception *e);
 void *IPageCollection_GetAt(void *h, uint32_t i, idrs_exception *e);
-void *CDefaultPageCollection_GetAt(void *h, uint32_t i, idrs_exception *e);
 uint32_t IByteStream_Write(void *h, void *mem, uint32_t n, idrs_exception *e);
 typedef uint32_t (*PtrReadFn)(void *mem, uint32_t n);
 typedef uint32_t (*PtrWriteFn)(void *mem, uint32_t n);
@@ -886,24 +885,23 @@ static uint32_t save_buffer(void *wh, int to, void *target, void **buffer, uint3
     return r;
 }
 
-/* The pages of a document: asked from its page collection one after the other until there is none */
+/* The pages of a document: those of its default collection, else asked from the caller's
+   IPageCollection one after the other until it gives none */
 static uint32_t save_document(void *wh, int to, void *target, void *dh, idrs_exception *e)
 {
     if (!need(dh, e, "CDocumentWriter_Save"))
         return e->ErrorCode;
     void *ch = CDocument_GetPages(dh, e);
-    idrs_obj *coll = O(ch);
-    idrs_obj *pages = array_new(ARR_OBJ);
-    for (uint32_t i = 0; coll && !FAILED(e); i++)
+    idrs_obj *coll = O(ch), *pages = array_new(ARR_OBJ);
+    int custom = obj_is(coll, "IPageCollection");
+    uint32_t count = custom ? UINT32_MAX : arr_count(prop_obj(coll, "Pages"));
+    for (uint32_t i = 0; coll && i < count && !FAILED(e); i++)
     {
-        idrs_exception x = {0, NULL};
-        void *ph = obj_is(coll, "IPageCollection") ? IPageCollection_GetAt(ch, i, &x) : CDefaultPageCollection_GetAt(ch, i, &x);
-        free(x.SourceFile);
+        void *ph = IPageCollection_GetAt(ch, i, e);
         if (!O(ph))
             break;
         arr_add_obj(pages, O(ph));
-        if (!obj_is(coll, "IPageCollection")) /* a caller's collection lends its own handles */
-            handle_destroy(ph);
+        handle_destroy(ph);
     }
     handle_destroy(ch);
     uint32_t n = arr_count(pages);
