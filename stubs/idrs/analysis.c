@@ -102,25 +102,18 @@ EXPORT double CPageAnalysisResult_ComputeSkewAngle(SkewInfo *s, idrs_exception *
 }
 
 /* ---- Analysis --------------------------------------------------------------------------- */
-typedef struct { int32_t x, y; } pix;
-
-/* Variance over squared mean of the counts of dark pixels along rows (vertical = 0) or columns */
-static double profile_spread(const pix *p, size_t n, uint32_t len, int vertical)
+/* Variance over squared mean of the counts c[0..len), between the first and last non-zero one */
+static double profile_spread(const uint32_t *c, uint32_t len)
 {
-    uint32_t *c = calloc(len + 1, sizeof *c);
-    uint32_t lo = len, hi = 0;
-    for (size_t i = 0; i < n; i++)
-    {
-        uint32_t k = (uint32_t)(vertical ? p[i].x : p[i].y);
-        c[k]++;
-        if (k < lo) lo = k;
-        if (k > hi) hi = k;
-    }
-    double s = 0, s2 = 0, m = hi >= lo ? hi - lo + 1 : 1;
-    for (uint32_t k = lo; k <= hi && n; k++)
+    uint32_t lo = 0, hi = len;
+    while (lo < len && !c[lo])
+        lo++;
+    while (hi > lo && !c[hi - 1])
+        hi--;
+    double s = 0, s2 = 0;
+    for (uint32_t k = lo; k < hi; k++)
         s += c[k], s2 += (double)c[k] * c[k];
-    free(c);
-    return s ? m * s2 / (s * s) - 1 : 0;
+    return s ? (hi - lo) * s2 / (s * s) - 1 : 0;
 }
 
 /* Turns the image img upright from orientation o (CRotate) */
@@ -169,21 +162,21 @@ static idrs_obj *analyze(const idrs_obj *idrs, idrs_obj *img, const idrs_obj *pa
     if (!progress(cb, 0, e, where))
         return NULL;
     size_t n = 0;
-    pix *p = malloc(sizeof *p * ((size_t)im->w * im->h + 1));
+    uint32_t *rows = calloc(im->h + 1, sizeof *rows), *cols = calloc(im->w + 1, sizeof *cols);
     for (uint32_t y = 0; y < im->h; y++)
         for (uint32_t x = 0; x < im->w; x++)
             if (img_dark(im, x, y))
-                p[n++] = (pix){(int32_t)x, (int32_t)y};
+                rows[y]++, cols[x]++, n++;
     idrs_obj *r = obj_new("CPageAnalysisResult");
     int32_t orient = PORTRAIT;
     if (prop_int(par, "DetectOrientation", 0) && n)
     {
-        double rows = profile_spread(p, n, im->h, 0), cols = profile_spread(p, n, im->w, 1);
-        orient = cols > rows ? LANDSCAPE : PORTRAIT;
+        double across = profile_spread(rows, im->h), along = profile_spread(cols, im->w);
+        orient = along > across ? LANDSCAPE : PORTRAIT;
         const idrs_obj *ok = prop_obj(par, "Orientations");
         if (arr_count(ok) && !allowed(ok, orient))
             orient = allowed(ok, orient + 2) ? orient + 2 : arr_int_at(ok, 0);
-        double hi = rows > cols ? rows : cols, lo = rows > cols ? cols : rows;
+        double hi = fmax(across, along), lo = fmin(across, along);
         set_int(r, "PageOrientationConfidence", hi > 0 ? lround(100 * (hi - lo) / hi) : 0);
     }
     set_int(r, "PageOrientation", orient);
@@ -206,7 +199,8 @@ static idrs_obj *analyze(const idrs_obj *idrs, idrs_obj *img, const idrs_obj *pa
             arr_add_langcand(cand, (LanguageCandidate){arr_int_at(langs, i), 100 / arr_count(langs)});
         handle_destroy(all);
     }
-    free(p);
+    free(rows);
+    free(cols);
     if (!ok || !progress(cb, 100, e, where))
     {
         obj_release(r);
@@ -233,10 +227,13 @@ static idrs_obj *analyze_page(const idrs_obj *idrs, idrs_obj *page, const idrs_o
     SkewInfo skew = {p.iX, p.iY};
     ClassPointer ih = {(idrs_obj *)idrs, 0}, h = {img, 0};
     turn_upright(idrs, img, orient, e);
-    void *desk = CDeskew_Create(&ih, e);
-    CDeskew_SetDimensionAdjust(desk, (int32_t)prop_int(par, "DimensionAdjust", 0), e);
-    CDeskew_CorrectSkewAngle(desk, &h, &skew, e);
-    CDeskew_Destroy(desk, e);
+    if (skew.Y != 0)
+    {
+        void *desk = CDeskew_Create(&ih, e);
+        CDeskew_SetDimensionAdjust(desk, (int32_t)prop_int(par, "DimensionAdjust", 0), e);
+        CDeskew_CorrectSkewAngle(desk, &h, &skew, e);
+        CDeskew_Destroy(desk, e);
+    }
     if (FAILED(e))
     {
         obj_release(r);
