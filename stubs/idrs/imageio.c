@@ -715,6 +715,8 @@ EXPORT void CImagePluginManager_Unload(idrs_exception *e) { CImagePluginManager_
 
 EXPORT void *CImagePluginManager_GetDefaultPlugin(idrs_exception *e) { return handle_new(default_plugin()); }
 
+static __thread idrs_obj *g_pdf_io; /* the CImageIO whose PdfLoadOptions a PDF is read with (pdf.c) */
+
 /* ---- Loading and saving ------------------------------------------------------------------------- */
 idrs_obj *imageio_load(void *stream, const char *path, uint32_t index, int as_page, uint32_t *count,
                        idrs_exception *e, const char *where)
@@ -754,7 +756,12 @@ idrs_obj *imageio_load(void *stream, const char *path, uint32_t index, int as_pa
         size_t n;
         rewind_to(s, start);
         uint8_t *d = read_all(s, &n);
-        if (count && !(*count = pnm_count(d, n)))
+        if (pdf_is(d, n))
+        {
+            img = pdf_load(g_pdf_io, d, n, index, as_page, count, e, where);
+            as_page = 0; /* pdf_load made the page */
+        }
+        else if (count && !(*count = pnm_count(d, n)))
             idrs_fail(e, IDRS_ERROR_INVALID_FORMAT, where);
         else if (!count && !pnm_load(d, n, index, img = obj_new("CImage"), e, where))
         {
@@ -849,6 +856,17 @@ EXPORT void *CImageIO_Create(void *idrs, idrs_exception *e)
 
 EXPORT void CImageIO_Destroy(void *h, idrs_exception *e) { handle_destroy(h); }
 
+/* imageio_load for the CImageIO io: a PDF is read with its PdfLoadOptions */
+static idrs_obj *io_load(idrs_obj *io, void *stream, const char *path, uint32_t index, int as_page, uint32_t *count,
+                         idrs_exception *e, const char *where)
+{
+    idrs_obj *prev = g_pdf_io;
+    g_pdf_io = io;
+    idrs_obj *r = imageio_load(stream, path, index, as_page, count, e, where);
+    g_pdf_io = prev;
+    return r;
+}
+
 /* A loaded image or page belongs to the IDRS of the CImageIO */
 static void *loaded(idrs_obj *io, idrs_obj *r)
 {
@@ -866,32 +884,32 @@ static void *loaded(idrs_obj *io, idrs_obj *r)
 EXPORT void *CImageIO_LoadImage(void *h, void *file, uint32_t index, idrs_exception *e)
 {
     idrs_obj *io = need(h, e, "CImageIO_LoadImage");
-    return io ? loaded(io, imageio_load(NULL, str_c(file), index, 0, NULL, e, "CImageIO_LoadImage")) : NULL;
+    return io ? loaded(io, io_load(io, NULL, str_c(file), index, 0, NULL, e, "CImageIO_LoadImage")) : NULL;
 }
 
 EXPORT void *CImageIO_LoadImage3(void *h, void *stream, uint32_t index, idrs_exception *e)
 {
     idrs_obj *io = need(h, e, "CImageIO_LoadImage3");
-    return io ? loaded(io, imageio_load(stream, NULL, index, 0, NULL, e, "CImageIO_LoadImage3")) : NULL;
+    return io ? loaded(io, io_load(io, stream, NULL, index, 0, NULL, e, "CImageIO_LoadImage3")) : NULL;
 }
 
 EXPORT void *CImageIO_LoadPage(void *h, void *file, uint32_t index, idrs_exception *e)
 {
     idrs_obj *io = need(h, e, "CImageIO_LoadPage");
-    return io ? loaded(io, imageio_load(NULL, str_c(file), index, 1, NULL, e, "CImageIO_LoadPage")) : NULL;
+    return io ? loaded(io, io_load(io, NULL, str_c(file), index, 1, NULL, e, "CImageIO_LoadPage")) : NULL;
 }
 
 EXPORT void *CImageIO_LoadPage3(void *h, void *stream, uint32_t index, idrs_exception *e)
 {
     idrs_obj *io = need(h, e, "CImageIO_LoadPage3");
-    return io ? loaded(io, imageio_load(stream, NULL, index, 1, NULL, e, "CImageIO_LoadPage3")) : NULL;
+    return io ? loaded(io, io_load(io, stream, NULL, index, 1, NULL, e, "CImageIO_LoadPage3")) : NULL;
 }
 
 EXPORT uint32_t CImageIO_GetPageCount(void *h, void *file, idrs_exception *e)
 {
     uint32_t n = 0;
     if (need(h, e, "CImageIO_GetPageCount"))
-        imageio_load(NULL, str_c(file), 0, 0, &n, e, "CImageIO_GetPageCount");
+        io_load(O(h), NULL, str_c(file), 0, 0, &n, e, "CImageIO_GetPageCount");
     return n;
 }
 
@@ -899,7 +917,7 @@ EXPORT uint32_t CImageIO_GetPageCount2(void *h, void *stream, idrs_exception *e)
 {
     uint32_t n = 0;
     if (need(h, e, "CImageIO_GetPageCount2"))
-        imageio_load(stream, NULL, 0, 0, &n, e, "CImageIO_GetPageCount2");
+        io_load(O(h), stream, NULL, 0, 0, &n, e, "CImageIO_GetPageCount2");
     return n;
 }
 

@@ -16,6 +16,12 @@
 idrs_obj *imageio_load(void *stream, const char *path, uint32_t index, int as_page, uint32_t *count,
                        idrs_exception *e, const char *where);
 
+/* The stand-in's own PDFs (pdf.c): pdf_is tells one by its bytes; pdf_load reads d[0..n) as
+ * imageio_load does, with the PdfLoadOptions of the CImageIO io (NULL: the defaults). */
+int pdf_is(const uint8_t *d, size_t n);
+idrs_obj *pdf_load(idrs_obj *io, const uint8_t *d, size_t n, uint32_t index, int as_page, uint32_t *count,
+                   idrs_exception *e, const char *where);
+
 /* A deep copy of an image: bitmap, resolution and its IDRS (image.c) */
 idrs_obj *image_clone(const idrs_obj *img);
 
