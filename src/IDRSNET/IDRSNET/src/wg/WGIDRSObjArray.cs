@@ -463,7 +463,22 @@ internal class WGIDRSObjArray : WrapperGlue
                     // We need WG native implements here
                     ret = new WGBarcodeEnginePostprocessImplement(cResult, false);
                 else if (managedType == typeof(CFormField))
-                    ret = new CFormField(cResult, true);
+                {
+                    // A field is handed on as its own kind
+                    ret = new CFormField(cResult, false).FormFieldType switch
+                    {
+                        FormFieldType.Text => new CFormTextField(cResult, true),
+                        FormFieldType.CombedText => new CFormCombedTextField(cResult, true),
+                        FormFieldType.Password => new CFormPasswordField(cResult, true),
+                        FormFieldType.Checkbox => new CFormCheckboxField(cResult, true),
+                        FormFieldType.RadioButtonItem => new CFormRadioButtonItem(cResult, true),
+                        FormFieldType.RadioButton => new CFormRadioButtonField(cResult, true),
+                        FormFieldType.Group => new CFormFieldGroup(cResult, true),
+                        FormFieldType.Dropdown => new CFormDropdownField(cResult, true),
+                        FormFieldType.ListBox => new CFormListBoxField(cResult, true),
+                        _ => new CFormField(cResult, true)
+                    };
+                }
 
                 if (ret != null)
                     m_list.Insert((int)i, (T)ret);
