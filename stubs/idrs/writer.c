@@ -4,8 +4,9 @@
  * (CDocumentSeparationOptions, IDocumentSeparationCallback) and CBookmarksOptions_GenerateBookmarks.
  * The engine's renderers are replaced by one plain text layout for every format.
  *
- * A WRITTEN DOCUMENT is plain UTF-8, one item a line, its fields separated by one space; a text
- * field comes last on its line and runs to the end of it (line breaks in it become spaces):
+ * A WRITTEN DOCUMENT is plain UTF-8, one item a line, its fields separated by one space (an empty
+ * one-word field is written "-"); a text field comes last on its line and runs to the end of it
+ * (line breaks in it become spaces):
  *   %PDF-1.7                 first line: "%PDF-<version>" for PDF (1.4 to 1.7; PDF/A-1b is 1.4,
  *                            PDF/A-2b and 3b are 1.7), else the format's name: TEXT RTF DOCX XLSX
  *                            XML ODT PPTX EPUB HTML
@@ -32,7 +33,8 @@
  *   bookmark LEVEL PAGE TITLE   the document's bookmarks, then (BookmarksMode Enabled) those generated
  *                            from each page; PAGE counts from 0 in this document, LEVEL from 0
  *   xmp-container LEVEL PREFIX NAMESPACE NAME / xmp-list LEVEL PREFIX NAMESPACE /
- *   xmp-property LEVEL PREFIX:NAME VALUE       the custom metadata tree
+ *   xmp-property LEVEL PREFIX:NAME VALUE       the custom metadata tree, from level 0 for the
+ *                            resources of the document's CPdfCustomMetadata
  *   attachment TYPE BYTES NAME, then attachment-data HEX   each attachment and its content
  *   signature PAGE L T R B   each digital signature of the document metadata
  *   %%EOF                    (PDF) or "end" (the other formats)
@@ -599,7 +601,11 @@ static void write_bookmarks(buf *o, idrs_obj *bookmarks, int level, uint32_t fir
     }
 }
 
-/* A property without a namespace of its own takes the prefix of the list that holds it */
+/* A word field: "-" when empty */
+static const char *word(const char *s) { return *s ? s : "-"; }
+
+/* A custom metadata resource and its items; the document's own container only holds the others.
+   A property without a namespace of its own takes the prefix of the list that holds it. */
 static void write_xmp(buf *o, idrs_obj *res, int level, const char *outer)
 {
     const char *prefix = has_prop(res, "NamespacePrefix") ? prop_str(res, "NamespacePrefix") : outer;
@@ -607,25 +613,28 @@ static void write_xmp(buf *o, idrs_obj *res, int level, const char *outer)
     idrs_obj *items;
     if (obj_is(res, "CPdfCustomMetadataProperty"))
     {
-        bprintf(o, "xmp-property %d %s:%s ", level, prefix, prop_str(res, "PropertyName"));
+        bprintf(o, "xmp-property %d %s:%s ", level, word(prefix), word(prop_str(res, "PropertyName")));
         btext(o, prop_str(res, "PropertyValue"));
         bput(o, "\n", 1);
         return;
     }
     if (obj_is(res, "CPdfCustomMetadataPropertyList"))
     {
-        bprintf(o, "xmp-list %d %s %s\n", level, prefix, ns);
+        bprintf(o, "xmp-list %d %s %s\n", level++, word(prefix), word(ns));
         items = prop_obj(res, "Properties");
     }
     else
     {
-        bprintf(o, "xmp-container %d %s %s ", level, prefix, ns);
-        btext(o, prop_str(res, "ContainerName"));
-        bput(o, "\n", 1);
+        if (!obj_is(res, "CPdfCustomMetadata"))
+        {
+            bprintf(o, "xmp-container %d %s %s ", level++, word(prefix), word(ns));
+            btext(o, prop_str(res, "ContainerName"));
+            bput(o, "\n", 1);
+        }
         items = prop_obj(res, "Resources");
     }
     for (uint32_t i = 0; i < arr_count(items); i++)
-        write_xmp(o, arr_obj_at(items, i), level + 1, prefix);
+        write_xmp(o, arr_obj_at(items, i), level, prefix);
 }
 
 /* Appends an attachment's lines; its content is the copied one, else its file's */
@@ -669,7 +678,7 @@ static void write_trailer(save_ctx *c, buf *o, uint32_t first, uint32_t count)
     for (uint32_t i = 0; i < c->nfonts; i++)
         if (c->fonts[i].used)
         {
-            bprintf(o, "font %d %d %u %s ", c->fonts[i].bold, c->fonts[i].italic, c->fonts[i].bytes, c->fonts[i].ps);
+            bprintf(o, "font %d %d %u %s ", c->fonts[i].bold, c->fonts[i].italic, c->fonts[i].bytes, word(c->fonts[i].ps));
             btext(o, c->fonts[i].family);
             bput(o, "\n", 1);
         }

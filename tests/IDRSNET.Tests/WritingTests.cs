@@ -189,8 +189,8 @@ namespace IDRSNET.Tests
                 Assert.Contains("bookmark 0 0 Page 1", lines);
                 Assert.Contains("bookmark 1 0 Annual report", lines);
                 Assert.Contains("bookmark 0 1 Page 2", lines);
-                Assert.Contains("xmp-container 1 inv urn:invoice invoice", lines);
-                Assert.Contains("xmp-property 3 inv:number 42", lines);
+                Assert.Contains("xmp-container 0 inv urn:invoice invoice", lines);
+                Assert.Contains("xmp-property 2 inv:number 42", lines);
                 Assert.Contains("info Title Report 2026", lines);
                 Assert.Contains("info Author Ann", lines);
                 Assert.Contains("attachment Text 2 notes.txt", lines);
