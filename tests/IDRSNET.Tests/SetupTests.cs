@@ -40,6 +40,7 @@ namespace IDRSNET.Tests
                 new List<string> { Path.Combine(Path.GetTempPath(), "no-such-folder"), AppContext.BaseDirectory };
             Assert.Contains("stand-in", CIDRSSetup.IdrsDescription);
             Assert.Contains("stand-in", CIDRSSetup.IdrsRevision);
+            Assert.Contains(File.ReadLines("/proc/self/maps"), l => l.EndsWith(Path.Combine(AppContext.BaseDirectory, "libidrsc16.so")));
 
             using CIDRSLicense license = new CIDRSLicense(Module.Ocr, LicenseType.Software, "ANY-KEY");
             license.EnableExtension(Extension.Barcode2D, "EXT-KEY");
