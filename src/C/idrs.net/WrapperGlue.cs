@@ -110,6 +110,7 @@ namespace IDRSNET
         /// <hide />
         internal static void SetDllImportResolver()
         {
+            lock (m_gSyncObject) // two threads may come here at once: the resolver can be set only once
             if (!m_isImportResolverLoaded)
             {
                 if (m_dllImportResolver != null)
