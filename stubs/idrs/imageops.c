@@ -570,7 +570,7 @@ static SkewInfo detect_skew(const idrs_obj *img)
 /* Turns the skew away, keeping the size; with DimensionAdjust.Crop, cuts to the inner part */
 static void correct_skew(const idrs_obj *op, idrs_obj *img, SkewInfo s)
 {
-    if (s.Y == 0 || (s.X == 0 && s.Y == 0))
+    if (s.Y == 0)
         return;
     double a = atan2(s.Y, s.X);
     rotate(img, a * 180 / M_PI, 0, WHITE);
@@ -931,7 +931,7 @@ static void punch_hole(idrs_image *im, const uint32_t *pix, blob b, void *ctx)
     int size = w >= dpi / 20 && h >= dpi / 20 && w <= dpi / 3 && h <= dpi / 3;
     int round = 4 * w >= 3 * h && 4 * h >= 3 * w && 10 * b.n >= 6 * (uint64_t)w * h;
     if (margin && size && round)
-        *(int *)ctx += 1, erase_blob(im, pix, b.n);
+        erase_blob(im, pix, b.n);
 }
 
 OPERATION(CPunchHoleRemoval)
@@ -939,9 +939,8 @@ OPERATION(CPunchHoleRemoval)
 EXPORT void CPunchHoleRemoval_RemovePunchHole(void *h, void *img, idrs_exception *e)
 {
     idrs_image *im = need(h, e, "CPunchHoleRemoval_RemovePunchHole") ? img_need(img, e, "CPunchHoleRemoval_RemovePunchHole") : NULL;
-    int removed = 0;
     if (im)
-        blobs(im, pick_dark, punch_hole, &removed);
+        blobs(im, pick_dark, punch_hole, NULL);
 }
 
 /* ---- Resize ---------------------------------------------------------------------------- */
