@@ -1,3 +1,3 @@
-// The first native call of a process sets the library's DllImport resolver (WrapperGlue.SetDllImportResolver),
-// which is not meant to run on several threads at once: the test classes run one after another.
+// Some tests change engine-wide state (the CIDRSSetup logger, the registered barcode engines and image
+// plugins, the process's standard output): the test classes run one after another.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
