@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using IDRSNET;
 using Xunit;
 
@@ -14,25 +13,10 @@ namespace IDRSNET.Tests
     public class PdfTests
     {
         #region Helpers
-        /// <summary>Hands the rows of a greyscale picture to CImage.CreateBitmap.</summary>
-        private sealed class Rows : ILineReader
-        {
-            private readonly byte[][] m_rows;
-            public Rows(byte[][] rows) { m_rows = rows; }
-            public void GetLine(IntPtr pvLine, uint ui32Line, uint ui32Bytes)
-            {
-                Marshal.Copy(m_rows[ui32Line], 0, pvLine, (int)Math.Min(ui32Bytes, (uint)m_rows[ui32Line].Length));
-            }
-        }
-
         /// <summary>A recognised w x 120 page at 300 dpi with two text lines: "? ?" (20, 20, 120, 40) and "?" (20, 70, 100, 90).</summary>
         private static CPage Scan(CIDRS idrs, int w = 240)
         {
-            (int l, int t, int r, int b)[] boxes = { (20, 20, 60, 40), (80, 20, 120, 40), (20, 70, 100, 90) };
-            byte[][] rows = Enumerable.Range(0, 120).Select(y => Enumerable.Range(0, w)
-                .Select(x => boxes.Any(k => x >= k.l && x < k.r && y >= k.t && y < k.b) ? (byte)0 : (byte)255).ToArray()).ToArray();
-            CImage image = new CImage(idrs);
-            image.CreateBitmap((uint)w, 120, ColorMode.Greyscale, 300, new Rows(rows));
+            CImage image = RecognitionTests.Draw(idrs, w, 120, RecognitionTests.Boxes((20, 20, 60, 40), (80, 20, 120, 40), (20, 70, 100, 90)));
             CPage page = new CPage(image);
             new CTextRecognition(idrs).RecognizeText(page);
             return page;

@@ -34,7 +34,7 @@ namespace IDRSNET.Tests
         }
 
         /// <summary>A white w x h greyscale image, black where dark(x, y).</summary>
-        private static CImage Draw(CIDRS idrs, int w, int h, Func<int, int, bool> dark)
+        internal static CImage Draw(CIDRS idrs, int w, int h, Func<int, int, bool> dark)
         {
             byte[][] rows = Enumerable.Range(0, h)
                 .Select(y => Enumerable.Range(0, w).Select(x => dark(x, y) ? (byte)0 : (byte)255).ToArray()).ToArray();
@@ -44,7 +44,7 @@ namespace IDRSNET.Tests
         }
 
         /// <summary>Black inside the boxes (left, top, right, bottom; right and bottom excluded).</summary>
-        private static Func<int, int, bool> Boxes(params (int l, int t, int r, int b)[] boxes)
+        internal static Func<int, int, bool> Boxes(params (int l, int t, int r, int b)[] boxes)
         {
             return (x, y) => boxes.Any(b => x >= b.l && x < b.r && y >= b.t && y < b.b);
         }
