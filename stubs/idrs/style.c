@@ -15,22 +15,6 @@
     { idrs_obj *o = need(h, e, #CLS "_Is" #NAME); return o ? (int32_t)prop_int(o, #NAME, 0) : 0; } \
     EXPORT void CLS##_Set##NAME(void *h, int32_t v, idrs_exception *e) \
     { idrs_obj *o = need(h, e, #CLS "_Set" #NAME); if (o) set_int(o, #NAME, v != 0); }
-/* An integer whose setter takes it by reference (C# passes it `ref`) */
-#define PROP_INT_REF(CLS, NAME, T, DEF) \
-    EXPORT T CLS##_Get##NAME(void *h, idrs_exception *e) \
-    { idrs_obj *o = need(h, e, #CLS "_Get" #NAME); return o ? (T)prop_int(o, #NAME, DEF) : (T)0; } \
-    EXPORT void CLS##_Set##NAME(void *h, T *v, idrs_exception *e) \
-    { idrs_obj *o = need(h, e, #CLS "_Set" #NAME); if (o && v) set_int(o, #NAME, (int64_t)*v); }
-/* A colour: set as IDRS_COLOR by reference, read through CLS_GetNAME_internal as IDRS_COLOR2 */
-#define PROP_COLOR(CLS, NAME) \
-    EXPORT IDRS_COLOR2 CLS##_Get##NAME##_internal(void *h, idrs_exception *e) \
-    { \
-        idrs_obj *o = need(h, e, #CLS "_Get" #NAME); \
-        IDRS_COLOR c = o ? prop_color(o, #NAME) : (IDRS_COLOR){0, 0, 0}; \
-        return (IDRS_COLOR2){c.ucRed, c.ucGreen, c.ucBlue}; \
-    } \
-    EXPORT void CLS##_Set##NAME(void *h, IDRS_COLOR *v, idrs_exception *e) \
-    { idrs_obj *o = need(h, e, #CLS "_Set" #NAME); if (o && v) set_color(o, #NAME, *v); }
 
 /* ---- CPageFont ---- */
 LIFECYCLE(CPageFont)
