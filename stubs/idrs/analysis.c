@@ -17,8 +17,6 @@
 #include <string.h>
 
 /* Entry points of other files of the stand-in that the pipeline runs */
-EXPORT void IProgressPageProcessing_OnPercentageUpdate(void *h, uint32_t pct, idrs_exception *e);
-EXPORT int32_t IProgressPageProcessing_GetAbortFlag(void *h, idrs_exception *e);
 EXPORT void *CLngUtils_GetLanguageDetectionSupportedLanguages(idrs_exception *e);
 EXPORT void *CTextRecognition_Create2(void *idrs, void *params, idrs_exception *e);
 EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception *e);
@@ -41,18 +39,6 @@ EXPORT void CBarcodeDetection_DetectBarcodes2(void *h, void *page, idrs_exceptio
 EXPORT void CBarcodeDetection_Destroy(void *h, idrs_exception *e) __attribute__((weak));
 
 enum { PORTRAIT = 0, LANDSCAPE = 1, UPSIDE_DOWN = 2, SEASCAPE = 3 }; /* PageOrientation */
-
-/* Reports pct to the callback cb (may be NULL) and checks its abort flag: 0 when aborted */
-static int progress(idrs_obj *cb, uint32_t pct, idrs_exception *e, const char *where)
-{
-    if (!cb)
-        return 1;
-    ClassPointer h = {cb, 0};
-    IProgressPageProcessing_OnPercentageUpdate(&h, pct, e);
-    if (IProgressPageProcessing_GetAbortFlag(&h, e))
-        idrs_fail(e, IDRS_ERROR_ABORTED, where);
-    return !FAILED(e);
-}
 
 /* ---- Parameters and result ------------------------------------------------------------ */
 LIFECYCLE(CPageAnalysisParams)

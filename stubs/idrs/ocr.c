@@ -144,7 +144,7 @@ EXPORT int32_t IProgressPageProcessing_GetAbortFlag(void *h, idrs_exception *e)
 }
 
 /* Reports pct to the callback cb (may be NULL) and checks its abort flag: 0 when aborted */
-static int progress(idrs_obj *cb, uint32_t pct, idrs_exception *e, const char *where)
+int progress(idrs_obj *cb, uint32_t pct, idrs_exception *e, const char *where)
 {
     if (!cb)
         return 1;
