@@ -689,18 +689,7 @@ PROP_OBJ(CBarcodeDetection, ProgressCallback)
 /* The rectangle of the image that a zone (CPolygon) covers: the box of its points, clipped */
 static IDRS_RECT zone_rect(const idrs_obj *zone, const idrs_image *im)
 {
-    idrs_obj *pts = prop_obj(zone, "Points");
-    IDRS_RECT r = prop_rect(zone, "BoundingBox");
-    for (uint32_t i = 0; i < arr_count(pts); i++)
-    {
-        IDRS_POINT p = arr_point_at(pts, i);
-        if (i == 0)
-            r.iLeft = r.iRight = p.iX, r.iTop = r.iBottom = p.iY;
-        r.iLeft = p.iX < r.iLeft ? p.iX : r.iLeft;
-        r.iRight = p.iX > r.iRight ? p.iX : r.iRight;
-        r.iTop = p.iY < r.iTop ? p.iY : r.iTop;
-        r.iBottom = p.iY > r.iBottom ? p.iY : r.iBottom;
-    }
+    IDRS_RECT r = polygon_box(zone);
     r.iLeft = r.iLeft < 0 ? 0 : r.iLeft;
     r.iTop = r.iTop < 0 ? 0 : r.iTop;
     r.iRight = r.iRight > (int32_t)im->w ? (int32_t)im->w : r.iRight;

@@ -207,6 +207,10 @@ uint8_t img_grey(const idrs_image *im, uint32_t x, uint32_t y);  /* 0 black .. 2
 int img_dark(const idrs_image *im, uint32_t x, uint32_t y);      /* grey < 128 */
 uint32_t img_bpp(int32_t mode);                   /* 1, 8 or 24 */
 
+/* ---- Polygons: a "CPolygon" keeps its corners in its point array "Points" (polygon.c) */
+idrs_obj *polygon_of(IDRS_RECT r);               /* a new CPolygon holding the 4 corners of r */
+IDRS_RECT polygon_box(const idrs_obj *p);        /* the smallest rectangle holding every point of p */
+
 /* ---- Progress: the IProgressPageProcessing callback (ocr.c) ------------------------ */
 /* Reports pct to the callback cb (may be NULL) and checks its abort flag: 0 when aborted */
 int progress(idrs_obj *cb, uint32_t pct, idrs_exception *e, const char *where);

@@ -260,33 +260,6 @@ LIFECYCLE(COcrZonalSettings)
 PROP_OBJ(COcrZonalSettings, Context)
 PROP_ARR(COcrZonalSettings, Zones, ARR_OBJ)
 
-/* A CPolygon holding the 4 corners of r, under "Points" (the CPolygon_GetPoints suffix) */
-static idrs_obj *polygon_of(IDRS_RECT r)
-{
-    idrs_obj *p = obj_new("CPolygon");
-    idrs_obj *pts = prop_array(p, "Points", ARR_POINT);
-    IDRS_POINT c[4] = {{r.iLeft, r.iTop}, {r.iRight, r.iTop}, {r.iRight, r.iBottom}, {r.iLeft, r.iBottom}};
-    for (int i = 0; i < 4; i++)
-        arr_add_point(pts, c[i]);
-    return p;
-}
-
-/* The box holding the points of a polygon */
-static IDRS_RECT polygon_box(const idrs_obj *p)
-{
-    const idrs_obj *pts = prop_obj(p, "Points");
-    IDRS_RECT r = {0, 0, 0, 0};
-    for (uint32_t i = 0; i < arr_count(pts); i++)
-    {
-        IDRS_POINT q = arr_point_at(pts, i);
-        if (i == 0 || q.iX < r.iLeft) r.iLeft = q.iX;
-        if (i == 0 || q.iY < r.iTop) r.iTop = q.iY;
-        if (i == 0 || q.iX > r.iRight) r.iRight = q.iX;
-        if (i == 0 || q.iY > r.iBottom) r.iBottom = q.iY;
-    }
-    return r;
-}
-
 LIFECYCLE(COcrZoneDescription)
 PROP_INT(COcrZoneDescription, Type, int32_t, ZONE_TEXT)
 PROP_OBJ(COcrZoneDescription, Zone)

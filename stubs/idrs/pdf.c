@@ -113,10 +113,7 @@ static int32_t scale(int32_t v, uint32_t to, uint32_t from) { return (int32_t)((
 /* A content-model object of class cls with the box r as its BoundingPolygon (a CPolygon's "Points") */
 static idrs_obj *node(const char *cls, IDRS_RECT r)
 {
-    idrs_obj *o = obj_new(cls), *p = obj_new("CPolygon"), *pts = prop_array(p, "Points", ARR_POINT);
-    IDRS_POINT c[4] = {{r.iLeft, r.iTop}, {r.iRight, r.iTop}, {r.iRight, r.iBottom}, {r.iLeft, r.iBottom}};
-    for (int i = 0; i < 4; i++)
-        arr_add_point(pts, c[i]);
+    idrs_obj *o = obj_new(cls), *p = polygon_of(r);
     set_obj(o, "BoundingPolygon", p);
     obj_release(p);
     return o;

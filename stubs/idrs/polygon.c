@@ -9,6 +9,17 @@
 #include <stdlib.h>
 
 /* ---- CPolygon ---- */
+/* A CPolygon holding the 4 corners of r, under "Points" (the CPolygon_GetPoints suffix) */
+idrs_obj *polygon_of(IDRS_RECT r)
+{
+    idrs_obj *p = obj_new("CPolygon");
+    idrs_obj *pts = prop_array(p, "Points", ARR_POINT);
+    IDRS_POINT c[4] = {{r.iLeft, r.iTop}, {r.iRight, r.iTop}, {r.iRight, r.iBottom}, {r.iLeft, r.iBottom}};
+    for (int i = 0; i < 4; i++)
+        arr_add_point(pts, c[i]);
+    return p;
+}
+
 EXPORT void *CPolygon_Create(IDRS_RECT *r, idrs_exception *e)
 {
     if (!r)
@@ -16,12 +27,7 @@ EXPORT void *CPolygon_Create(IDRS_RECT *r, idrs_exception *e)
         idrs_fail(e, IDRS_ERROR_INVALID_ARGS, "CPolygon_Create");
         return NULL;
     }
-    idrs_obj *p = obj_new("CPolygon");
-    idrs_obj *pts = prop_array(p, "Points", ARR_POINT);
-    IDRS_POINT c[4] = {{r->iLeft, r->iTop}, {r->iRight, r->iTop}, {r->iRight, r->iBottom}, {r->iLeft, r->iBottom}};
-    for (int i = 0; i < 4; i++)
-        arr_add_point(pts, c[i]);
-    return handle_take(p);
+    return handle_take(polygon_of(*r));
 }
 
 /* A polygon holding a copy of the caller's points */
@@ -42,7 +48,7 @@ EXPORT void CPolygon_Destroy(void *h, idrs_exception *e) { handle_destroy(h); }
 PROP_ARR(CPolygon, Points, ARR_POINT)
 
 /* The smallest rectangle holding every point of the polygon p */
-static IDRS_RECT box_of(const idrs_obj *p)
+IDRS_RECT polygon_box(const idrs_obj *p)
 {
     const idrs_obj *pts = prop_obj(p, "Points");
     IDRS_RECT r = {0, 0, 0, 0};
@@ -61,7 +67,7 @@ EXPORT IDRS_RECT CPolygon_GetBoundingBox(void *h, idrs_exception *e)
 {
     idrs_obj *o = need(h, e, "CPolygon_GetBoundingBox");
     IDRS_RECT z = {0, 0, 0, 0};
-    return o ? box_of(o) : z;
+    return o ? polygon_box(o) : z;
 }
 
 /* ---- CPolygonUtils ---- */

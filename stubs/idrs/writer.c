@@ -55,7 +55,6 @@
 #include <string.h>
 
 /* Entry points of other areas that the writer calls, each through a handle of its own */
-IDRS_RECT CPolygon_GetBoundingBox(void *h, idrs_exception *e);
 uint32_t CPage_GetWidth(void *h, idrs_exception *e);
 uint32_t CPage_GetHeight(void *h, idrs_exception *e);
 uint32_t CPage_GetResolution(void *h, idrs_exception *e);
@@ -282,11 +281,7 @@ static IDRS_RECT box_of(idrs_obj *o, const char *children)
     idrs_obj *poly = prop_obj(o, "BoundingPolygon");
     if (poly)
     {
-        idrs_exception x = {0, NULL};
-        void *t = handle_new(poly);
-        r = CPolygon_GetBoundingBox(t, &x);
-        handle_destroy(t);
-        free(x.SourceFile);
+        r = polygon_box(poly);
         if (!rect_empty(r))
             return r;
     }
