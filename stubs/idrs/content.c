@@ -47,6 +47,23 @@ PROP_OBJ(CPageContent, PageStyle)
 PROP_INT(CPageContent, PageWidth, int32_t, 0)
 PROP_ARR(CPageContent, Sections, ARR_OBJ)
 
+/* A content-model object of class cls, with its box as BoundingPolygon */
+idrs_obj *node_new(const char *cls, IDRS_RECT r)
+{
+    idrs_obj *o = obj_new(cls);
+    idrs_obj *p = polygon_of(r);
+    set_obj(o, "BoundingPolygon", p);
+    obj_release(p);
+    return o;
+}
+
+/* Adds the child to the owner's array `name` and drops the caller's reference */
+void add_child(idrs_obj *owner, const char *name, idrs_obj *child)
+{
+    arr_add_obj(prop_array(owner, name, ARR_OBJ), child);
+    obj_release(child);
+}
+
 /* Empties the content: no section and no graphic shape are left; the page's size stays */
 EXPORT void CPageContent_Clear(void *h, idrs_exception *e)
 {

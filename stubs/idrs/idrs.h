@@ -211,6 +211,12 @@ uint32_t img_bpp(int32_t mode);                   /* 1, 8 or 24 */
 idrs_obj *polygon_of(IDRS_RECT r);               /* a new CPolygon holding the 4 corners of r */
 IDRS_RECT polygon_box(const idrs_obj *p);        /* the smallest rectangle holding every point of p */
 
+/* ---- Page content: the tree that recognition builds and writing reads (content.c) ------ */
+/* A new content-model object of class cls, with the box r as its "BoundingPolygon" */
+idrs_obj *node_new(const char *cls, IDRS_RECT r);
+/* Adds the child to the owner's array `name` and drops the caller's reference */
+void add_child(idrs_obj *owner, const char *name, idrs_obj *child);
+
 /* ---- Progress: the IProgressPageProcessing callback (ocr.c) ------------------------ */
 /* Reports pct to the callback cb (may be NULL) and checks its abort flag: 0 when aborted */
 int progress(idrs_obj *cb, uint32_t pct, idrs_exception *e, const char *where);

@@ -296,23 +296,6 @@ typedef struct
     uint8_t *seen; /* blob labelling, one byte a pixel */
 } reco;
 
-/* A content-model object of class cls, with its box as BoundingPolygon */
-static idrs_obj *node_new(const char *cls, IDRS_RECT r)
-{
-    idrs_obj *o = obj_new(cls);
-    idrs_obj *p = polygon_of(r);
-    set_obj(o, "BoundingPolygon", p);
-    obj_release(p);
-    return o;
-}
-
-/* Adds the child to the owner's array `name` and drops the caller's reference */
-static void add_child(idrs_obj *owner, const char *name, idrs_obj *child)
-{
-    arr_add_obj(prop_array(owner, name, ARR_OBJ), child);
-    obj_release(child);
-}
-
 static int row_dark(const reco *c, int32_t y, int32_t x0, int32_t x1)
 {
     for (int32_t x = x0; x < x1; x++)

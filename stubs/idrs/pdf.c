@@ -110,21 +110,6 @@ static int opens(const lines *l, const char *given)
 
 static int32_t scale(int32_t v, uint32_t to, uint32_t from) { return (int32_t)((int64_t)v * to / from); }
 
-/* A content-model object of class cls with the box r as its BoundingPolygon (a CPolygon's "Points") */
-static idrs_obj *node(const char *cls, IDRS_RECT r)
-{
-    idrs_obj *o = obj_new(cls), *p = polygon_of(r);
-    set_obj(o, "BoundingPolygon", p);
-    obj_release(p);
-    return o;
-}
-
-static void add(idrs_obj *owner, const char *name, idrs_obj *child)
-{
-    arr_add_obj(prop_array(owner, name, ARR_OBJ), child);
-    obj_release(child);
-}
-
 static size_t utf8_len(const char *s) { size_t k = 1; while (((unsigned char)s[k] & 0xC0) == 0x80) k++; return k; }
 
 /* A text line of box r and text t: a word per run of non-spaces, a text element per character, the
@@ -134,7 +119,7 @@ static idrs_obj *text_line(IDRS_RECT r, const char *t)
     size_t chars = 0, i = 0;
     for (const char *p = t; *p; p += utf8_len(p))
         chars++;
-    idrs_obj *line = node("CPageTextLine", r);
+    idrs_obj *line = node_new("CPageTextLine", r);
     prop_array(line, "Words", ARR_OBJ);
     set_int(line, "Baseline", r.iBottom);
 #define X(k) (r.iLeft + (int32_t)((int64_t)(r.iRight - r.iLeft) * (int64_t)(k) / (int64_t)chars))
@@ -149,17 +134,17 @@ static idrs_obj *text_line(IDRS_RECT r, const char *t)
         const char *q = p;
         for (; *q && *q != ' '; q += utf8_len(q))
             i++;
-        idrs_obj *word = node("CPageWord", (IDRS_RECT){X(first), r.iTop, X(i), r.iBottom});
+        idrs_obj *word = node_new("CPageWord", (IDRS_RECT){X(first), r.iTop, X(i), r.iBottom});
         prop_array(word, "TextElements", ARR_OBJ);
         for (size_t k = first; p < q; p += utf8_len(p), k++)
         {
             char ch[8] = {0};
             memcpy(ch, p, utf8_len(p) < 7 ? utf8_len(p) : 7);
-            idrs_obj *el = node("CPageTextElement", (IDRS_RECT){X(k), r.iTop, X(k + 1), r.iBottom});
+            idrs_obj *el = node_new("CPageTextElement", (IDRS_RECT){X(k), r.iTop, X(k + 1), r.iBottom});
             set_str(el, "TextValue", ch);
-            add(word, "TextElements", el);
+            add_child(word, "TextElements", el);
         }
-        add(line, "Words", word);
+        add_child(line, "Words", word);
     }
 #undef X
     return line;
@@ -169,7 +154,7 @@ static idrs_obj *text_line(IDRS_RECT r, const char *t)
 static idrs_obj *page_content(const lines *l, size_t first, uint32_t w, uint32_t h, uint32_t res, uint32_t dpi)
 {
     IDRS_RECT all = {0, 0, (int32_t)w, (int32_t)h};
-    idrs_obj *content = obj_new("CPageContent"), *sec = node("CPageSection", all), *col = node("CPageColumn", all);
+    idrs_obj *content = obj_new("CPageContent"), *sec = node_new("CPageSection", all), *col = node_new("CPageColumn", all);
     set_int(content, "PageWidth", w);
     set_int(content, "PageHeight", h);
     set_int(content, "PageResolution", res);
@@ -184,15 +169,15 @@ static idrs_obj *page_content(const lines *l, size_t first, uint32_t w, uint32_t
         if (!s || sscanf(s, "%d %d %d %d %n", &r.iLeft, &r.iTop, &r.iRight, &r.iBottom, &k) < 4)
             continue;
         r = (IDRS_RECT){scale(r.iLeft, res, dpi), scale(r.iTop, res, dpi), scale(r.iRight, res, dpi), scale(r.iBottom, res, dpi)};
-        idrs_obj *par = node("CPageParagraph", r), *group = node("CPageParagraphsGroup", r), *zone = node("CPageZoneText", r);
-        add(par, "TextLines", text_line(r, s + k));
-        add(group, "Paragraphs", par);
+        idrs_obj *par = node_new("CPageParagraph", r), *group = node_new("CPageParagraphsGroup", r), *zone = node_new("CPageZoneText", r);
+        add_child(par, "TextLines", text_line(r, s + k));
+        add_child(group, "Paragraphs", par);
         set_int(zone, "ZoneType", ZONE_TEXT);
-        add(zone, "ParagraphsGroups", group);
-        add(col, "Zones", zone);
+        add_child(zone, "ParagraphsGroups", group);
+        add_child(col, "Zones", zone);
     }
-    add(sec, "Columns", col);
-    add(content, "Sections", sec);
+    add_child(sec, "Columns", col);
+    add_child(content, "Sections", sec);
     return content;
 }
 
