@@ -16,28 +16,6 @@
 #include <stdlib.h>
 #include <string.h>
 
-/* Entry points of other files of the stand-in that the pipeline runs */
-EXPORT void *CLngUtils_GetLanguageDetectionSupportedLanguages(idrs_exception *e);
-EXPORT void *CTextRecognition_Create2(void *idrs, void *params, idrs_exception *e);
-EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception *e);
-EXPORT void CTextRecognition_Destroy(void *h, idrs_exception *e);
-EXPORT void *CImage_Clone(void *h, idrs_exception *e);
-EXPORT void CImage_Destroy(void *h, idrs_exception *e);
-EXPORT void *CRotate_Create(void *idrs, idrs_exception *e);
-EXPORT void CRotate_CorrectOrientation(void *h, void *img, int32_t o, idrs_exception *e);
-EXPORT void CRotate_Destroy(void *h, idrs_exception *e);
-typedef struct { int32_t X, Y; } SkewInfo;
-EXPORT void *CDeskew_Create(void *idrs, idrs_exception *e);
-EXPORT SkewInfo CDeskew_DetectSkewAngle(void *h, void *img, idrs_exception *e);
-EXPORT void CDeskew_CorrectSkewAngle(void *h, void *img, SkewInfo *s, idrs_exception *e);
-EXPORT void CDeskew_SetDimensionAdjust(void *h, int32_t v, idrs_exception *e);
-EXPORT void CDeskew_Destroy(void *h, idrs_exception *e);
-/* Barcode detection (barcodes area): weak, so that the pipeline skips it while it is missing */
-EXPORT void *CBarcodeDetection_Create(void *idrs, idrs_exception *e) __attribute__((weak));
-EXPORT void *CBarcodeDetection_Create2(void *idrs, void *params, idrs_exception *e) __attribute__((weak));
-EXPORT void CBarcodeDetection_DetectBarcodes2(void *h, void *page, idrs_exception *e) __attribute__((weak));
-EXPORT void CBarcodeDetection_Destroy(void *h, idrs_exception *e) __attribute__((weak));
-
 enum { PORTRAIT = 0, LANDSCAPE = 1, UPSIDE_DOWN = 2, SEASCAPE = 3 }; /* PageOrientation */
 
 /* ---- Parameters and result ------------------------------------------------------------ */
@@ -308,16 +286,11 @@ EXPORT void CPageProcessing_ProcessPage(void *h, void *page, idrs_exception *e)
     }
     if (run[1])
     {
-        if (CBarcodeDetection_Create && CBarcodeDetection_Create2 && CBarcodeDetection_DetectBarcodes2 && CBarcodeDetection_Destroy)
-        {
-            ClassPointer bp = {prop_obj(o, "BarcodeParams"), 0};
-            void *det = bp.ptr ? CBarcodeDetection_Create2(NULL, &bp, e) : CBarcodeDetection_Create(NULL, e);
-            if (!FAILED(e))
-                CBarcodeDetection_DetectBarcodes2(det, page, e);
-            CBarcodeDetection_Destroy(det, e);
-        }
-        else
-            idrs_log(SEV_WARNING, "%s: no barcode detection in this build, step skipped", where);
+        ClassPointer bp = {prop_obj(o, "BarcodeParams"), 0};
+        void *det = bp.ptr ? CBarcodeDetection_Create2(NULL, &bp, e) : CBarcodeDetection_Create(NULL, e);
+        if (!FAILED(e))
+            CBarcodeDetection_DetectBarcodes2(det, page, e);
+        CBarcodeDetection_Destroy(det, e);
         if (FAILED(e) || !progress(cb, ++done * 100 / steps, e, where))
             return;
     }

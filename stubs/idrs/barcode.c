@@ -24,8 +24,6 @@ enum { MODE_STOP_ON_FIRST = 0, MODE_READ_ALL = 1 };                     /* Barco
 
 typedef struct { uint32_t uiMinLength, uiMaxLength; } BarcodeAdvancedParameters;
 
-void ArrayInterface_RemoveAt(void *h, uint32_t first, uint32_t count, idrs_exception *e); /* core.c */
-
 /* ---- CBarcode ------------------------------------------------------------------------ */
 LIFECYCLE(CBarcode)
 PROP_STR(CBarcode, Value)
@@ -661,10 +659,6 @@ PROP_OBJ(CBarcodeZonalSettings, Context)
 PROP_ARR(CBarcodeZonalSettings, Zones, ARR_OBJ)
 
 /* ---- CBarcodeDetection ---------------------------------------------------------------- */
-/* The progress callbacks (IProgressPageProcessing) are the recognition area's (ocr.c) */
-extern void IProgressPageProcessing_OnPercentageUpdate(void *h, uint32_t percent, idrs_exception *e);
-extern int32_t IProgressPageProcessing_GetAbortFlag(void *h, idrs_exception *e);
-
 EXPORT void *CBarcodeDetection_Create(void *idrs, idrs_exception *e)
 {
     idrs_obj *o = obj_new("CBarcodeDetection");

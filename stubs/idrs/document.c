@@ -17,11 +17,6 @@
 #include <stdlib.h>
 #include <string.h>
 
-/* Exported by core.c (ArrayInterface) and by the images area (IByteStream) */
-void ArrayInterface_SetAt(void *h, uint32_t i, void *v, idrs_exception *e);
-uint32_t IByteStream_Read(void *h, void *mem, uint32_t n, idrs_exception *e);
-uint32_t IByteStream_Write(void *h, void *mem, uint32_t n, idrs_exception *e);
-
 enum { COLLECTION_DEFAULT = 0, COLLECTION_CUSTOM = 1 }; /* PageCollectionType */
 
 /* ---- CPageCollectionStorageOptions ---- */

@@ -45,6 +45,7 @@ typedef struct { int32_t iX, iY; } IDRS_POINT;
 typedef struct { uint8_t ucRed, ucGreen, ucBlue; } IDRS_COLOR;
 typedef struct { uint8_t ucRed, ucGreen, ucBlue; } IDRS_COLOR2;
 typedef struct { int32_t evLanguage; uint32_t uiConfidenceLevel; } LanguageCandidate;
+typedef struct { int32_t X, Y; } SkewInfo;
 
 /* ---- Enum values the stand-in interprets (same numbers as the C# enums) ------------------ */
 enum { COLOR_UNKNOWN = 0, COLOR_BW = 1, COLOR_GREY = 2, COLOR_COLOR = 3 };          /* ColorMode */
@@ -220,6 +221,53 @@ void add_child(idrs_obj *owner, const char *name, idrs_obj *child);
 /* ---- Progress: the IProgressPageProcessing callback (ocr.c) ------------------------ */
 /* Reports pct to the callback cb (may be NULL) and checks its abort flag: 0 when aborted */
 int progress(idrs_obj *cb, uint32_t pct, idrs_exception *e, const char *where);
+
+/* ---- Entry points that other files call, by the file that defines them ------------ */
+/* core.c */
+EXPORT void ArrayInterface_SetAt(void *h, uint32_t i, void *v, idrs_exception *e);
+EXPORT void ArrayInterface_RemoveAt(void *h, uint32_t first, uint32_t count, idrs_exception *e);
+/* image.c */
+EXPORT void *CImage_Clone(void *h, idrs_exception *e);
+EXPORT void CImage_Destroy(void *h, idrs_exception *e);
+EXPORT int32_t CImageLimits_CheckPageLimits2(uint32_t w, uint32_t h, idrs_exception *e);
+/* page.c */
+EXPORT uint32_t CPage_GetWidth(void *h, idrs_exception *e);
+EXPORT uint32_t CPage_GetHeight(void *h, idrs_exception *e);
+EXPORT uint32_t CPage_GetResolution(void *h, idrs_exception *e);
+/* imageio.c: IByteStream, over the caller's callbacks */
+typedef uint32_t (*rw_fn)(void *mem, uint32_t n);
+typedef uint64_t (*seek_fn)(int64_t off, int32_t pos);
+typedef int32_t (*flag_fn)(void);
+EXPORT void *IByteStream_Create(rw_fn read, rw_fn write, seek_fn seek, flag_fn is_open, flag_fn is_write_open,
+                                flag_fn is_read_open, idrs_exception *e);
+EXPORT void IByteStream_Destroy(void *h, idrs_exception *e);
+EXPORT uint32_t IByteStream_Read(void *h, void *mem, uint32_t n, idrs_exception *e);
+EXPORT uint32_t IByteStream_Write(void *h, void *mem, uint32_t n, idrs_exception *e);
+EXPORT uint64_t IByteStream_Seek(void *h, int64_t off, int32_t pos, idrs_exception *e);
+/* imageops.c */
+EXPORT void *CRotate_Create(void *idrs, idrs_exception *e);
+EXPORT void CRotate_CorrectOrientation(void *h, void *img, int32_t o, idrs_exception *e);
+EXPORT void CRotate_Destroy(void *h, idrs_exception *e);
+EXPORT void *CDeskew_Create(void *idrs, idrs_exception *e);
+EXPORT SkewInfo CDeskew_DetectSkewAngle(void *h, void *img, idrs_exception *e);
+EXPORT void CDeskew_CorrectSkewAngle(void *h, void *img, SkewInfo *s, idrs_exception *e);
+EXPORT void CDeskew_SetDimensionAdjust(void *h, int32_t v, idrs_exception *e);
+EXPORT void CDeskew_Destroy(void *h, idrs_exception *e);
+/* ocr.c */
+EXPORT void IProgressPageProcessing_OnPercentageUpdate(void *h, uint32_t pct, idrs_exception *e);
+EXPORT int32_t IProgressPageProcessing_GetAbortFlag(void *h, idrs_exception *e);
+EXPORT void *CLngUtils_GetLanguageDetectionSupportedLanguages(idrs_exception *e);
+EXPORT void *CTextRecognition_Create2(void *idrs, void *params, idrs_exception *e);
+EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception *e);
+EXPORT void CTextRecognition_Destroy(void *h, idrs_exception *e);
+/* barcode.c */
+EXPORT void *CBarcodeDetection_Create(void *idrs, idrs_exception *e);
+EXPORT void *CBarcodeDetection_Create2(void *idrs, void *params, idrs_exception *e);
+EXPORT void CBarcodeDetection_DetectBarcodes2(void *h, void *page, idrs_exception *e);
+EXPORT void CBarcodeDetection_Destroy(void *h, idrs_exception *e);
+/* document.c */
+EXPORT void *CDocument_GetPages(void *h, idrs_exception *e);
+EXPORT void *IPageCollection_GetAt(void *h, uint32_t i, idrs_exception *e);
 
 /* ---- Logging ------------------------------------------------------------------------ */
 void idrs_log(int32_t severity, const char *fmt, ...) __attribute__((format(printf, 2, 3)));

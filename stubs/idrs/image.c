@@ -407,10 +407,6 @@ EXPORT int32_t CImageLimits_CheckPageResolution2(uint32_t dpi, idrs_exception *e
     return dpi >= MIN_RESOLUTION && dpi <= MAX_RESOLUTION;
 }
 
-EXPORT uint32_t CPage_GetWidth(void *h, idrs_exception *e);
-EXPORT uint32_t CPage_GetHeight(void *h, idrs_exception *e);
-EXPORT uint32_t CPage_GetResolution(void *h, idrs_exception *e);
-
 EXPORT int32_t CImageLimits_CheckPageLimits(void *page, idrs_exception *e)
 {
     if (!need(page, e, "CImageLimits_CheckPageLimits"))

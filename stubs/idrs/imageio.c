@@ -20,14 +20,7 @@
 enum { FMT_BMP = 0, FMT_TIFF = 1, FMT_PNG = 2, FMT_JPEG = 3, FMT_JPEG2000 = 4, FMT_PDF = 5, FMT_PNM = 6, FMT_GIF = 7 };
 #define DEFAULT_DPI 300u
 
-EXPORT int32_t CImageLimits_CheckPageLimits2(uint32_t w, uint32_t h, idrs_exception *e);
-EXPORT void ArrayInterface_RemoveAt(void *h, uint32_t first, uint32_t count, idrs_exception *e);
-
 /* ---- IByteStream ------------------------------------------------------------------------ */
-typedef uint32_t (*rw_fn)(void *mem, uint32_t n);
-typedef uint64_t (*seek_fn)(int64_t off, int32_t pos);
-typedef int32_t (*flag_fn)(void);
-
 typedef struct
 {
     rw_fn read, write;

@@ -30,15 +30,11 @@
  * Rectangles end one past their last pixel; a pixel is inside a polygon when its centre is.
  */
 #include "idrs.h"
+#include "imageio.h"
 #include <math.h>
 #include <stdlib.h>
 #include <string.h>
 
-/* The images area's loader (imageio.h); weak so that this file links while it is missing */
-idrs_obj *imageio_load(void *stream, const char *path, uint32_t index, int as_page, uint32_t *count,
-                       idrs_exception *e, const char *where) __attribute__((weak));
-
-typedef struct { int32_t X, Y; } SkewInfo;
 typedef struct { IDRS_POINT tl, tr, br, bl; } PerspectiveCorners;
 
 enum { BIN_FIXED = 0, BIN_AUTO = 1, BIN_ADAPTIVE = 2 };              /* BinarizationType */
@@ -1233,11 +1229,6 @@ EXPORT int32_t CImageSource_EstimateSourceType2(void *h, void *path, idrs_except
 {
     if (!need(h, e, "CImageSource_EstimateSourceType2"))
         return SOURCE_UNKNOWN;
-    if (!imageio_load)
-    {
-        idrs_fail(e, IDRS_ERROR_NOT_SUPPORTED, "CImageSource_EstimateSourceType2");
-        return SOURCE_UNKNOWN;
-    }
     idrs_obj *img = imageio_load(NULL, str_c(path), 0, 0, NULL, e, "CImageSource_EstimateSourceType2");
     int32_t r = image_of(img) ? source_type(image_of(img)) : SOURCE_UNKNOWN;
     obj_release(img);

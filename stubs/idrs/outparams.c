@@ -11,10 +11,6 @@
 #include <stdlib.h>
 #include <string.h>
 
-/* Exported by core.c (ArrayInterface) and by the images area (IByteStream) */
-void ArrayInterface_RemoveAt(void *h, uint32_t first, uint32_t count, idrs_exception *e);
-uint32_t IByteStream_Read(void *h, void *mem, uint32_t n, idrs_exception *e);
-
 /* OutputFormat values, the same as the C# enum */
 enum { OF_PDF = 0, OF_TEXT = 1, OF_RTF = 2, OF_DOCX = 3, OF_XLSX = 4, OF_XML = 5, OF_ODT = 6, OF_PPTX = 7, OF_EPUB = 8, OF_HTML = 9 };
 /* PdfCustomMetadataResourceType */

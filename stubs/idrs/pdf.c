@@ -24,10 +24,6 @@
 #include <stdlib.h>
 #include <string.h>
 
-uint32_t IByteStream_Read(void *h, void *mem, uint32_t n, idrs_exception *e);
-uint32_t IByteStream_Write(void *h, void *mem, uint32_t n, idrs_exception *e);
-uint64_t IByteStream_Seek(void *h, int64_t off, int32_t pos, idrs_exception *e);
-
 enum { FMT_PDF = 5 };  /* ImageFormat.Pdf */
 
 /* ---- CImageLoadOptionsPdf ------------------------------------------------------------------------- */

@@ -54,20 +54,6 @@
 #include <stdlib.h>
 #include <string.h>
 
-/* Entry points of other areas that the writer calls, each through a handle of its own */
-uint32_t CPage_GetWidth(void *h, idrs_exception *e);
-uint32_t CPage_GetHeight(void *h, idrs_exception *e);
-uint32_t CPage_GetResolution(void *h, idrs_exception *e);
-void *CDocument_GetPages(void *h, idrs_exception *e);
-void *IPageCollection_GetAt(void *h, uint32_t i, idrs_exception *e);
-uint32_t IByteStream_Write(void *h, void *mem, uint32_t n, idrs_exception *e);
-typedef uint32_t (*PtrReadFn)(void *mem, uint32_t n);
-typedef uint32_t (*PtrWriteFn)(void *mem, uint32_t n);
-typedef uint64_t (*PtrSeekFn)(int64_t off, int32_t pos);
-typedef int32_t (*PtrIsFn)(void);
-void *IByteStream_Create(PtrReadFn r, PtrWriteFn w, PtrSeekFn s, PtrIsFn o, PtrIsFn wo, PtrIsFn ro, idrs_exception *e);
-void IByteStream_Destroy(void *h, idrs_exception *e);
-
 /* Values of the C# enums that the writer interprets */
 enum { OF_PDF = 0, OF_TEXT, OF_RTF, OF_DOCX, OF_XLSX, OF_XML, OF_ODT, OF_PPTX, OF_EPUB, OF_HTML };
 enum { PARA_TITLE = 1, PARA_HEADING = 2 };   /* ParagraphType */
