@@ -353,13 +353,8 @@ STYLE_COLOR(BackgroundColor)
 PROP_INT(CFormFieldStyle, BorderWidth, int32_t, 0)
 
 /* Enums that C# passes by reference */
-#define STYLE_ENUM(NAME, DEF) \
-    EXPORT int32_t CFormFieldStyle_Get##NAME(void *h, idrs_exception *e) \
-    { idrs_obj *o = need(h, e, "CFormFieldStyle_Get" #NAME); return o ? (int32_t)prop_int(o, #NAME, DEF) : 0; } \
-    EXPORT void CFormFieldStyle_Set##NAME(void *h, int32_t *v, idrs_exception *e) \
-    { idrs_obj *o = need(h, e, "CFormFieldStyle_Set" #NAME); if (o && v) set_int(o, #NAME, *v); }
-STYLE_ENUM(BorderStyle, FFBS_SOLID)
-STYLE_ENUM(TextAlignment, FFTA_LEFT)
+PROP_INT_REF(CFormFieldStyle, BorderStyle, int32_t, FFBS_SOLID)
+PROP_INT_REF(CFormFieldStyle, TextAlignment, int32_t, FFTA_LEFT)
 
 /* ---- Actions -------------------------------------------------------------------------------------- */
 static idrs_obj *action_new(const char *cls, int32_t type)
