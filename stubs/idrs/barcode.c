@@ -177,12 +177,6 @@ typedef uint32_t (*preprocess_fn)(void *image);
 typedef uint32_t (*postprocess_fn)(void *results, int32_t engine);
 typedef struct { preprocess_fn pre; postprocess_fn post; } op_data;
 
-static void free_data(idrs_obj *o)
-{
-    free(o->data);
-    o->data = NULL;
-}
-
 static idrs_obj *op_new(const char *cls, preprocess_fn pre, postprocess_fn post)
 {
     idrs_obj *o = obj_new(cls);
@@ -190,7 +184,7 @@ static idrs_obj *op_new(const char *cls, preprocess_fn pre, postprocess_fn post)
     d->pre = pre;
     d->post = post;
     o->data = d;
-    o->free_data = free_data;
+    o->free_data = obj_free_data;
     return o;
 }
 
@@ -325,7 +319,7 @@ EXPORT void *IBarcodeEngine_Create(void *uid, void *capabilities, void *types, v
     d->process_image = (uint32_t (*)(void *, void *, void *, void *))process_image;
     d->builtin = -1;
     o->data = d;
-    o->free_data = free_data;
+    o->free_data = obj_free_data;
     return handle_take(o);
 }
 
@@ -478,7 +472,7 @@ static idrs_obj *engines(void)
             engine_data *d = calloc(1, sizeof *d);
             d->builtin = id;
             o->data = d;
-            o->free_data = free_data;
+            o->free_data = obj_free_data;
             arr_add_obj(g_engines, o);
             obj_release(o);
         }

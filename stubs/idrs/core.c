@@ -225,6 +225,11 @@ void obj_release(idrs_obj *o)
     free(o);
 }
 
+void obj_free_data(idrs_obj *o)
+{
+    free(o->data);
+}
+
 int obj_is(const idrs_obj *o, const char *cls)
 {
     return o && o->cls && strcmp(o->cls, cls) == 0;

@@ -121,8 +121,6 @@ typedef struct
     int32_t (*get_processed)(uint32_t i);
 } collection_fns;
 
-static void fns_free(idrs_obj *o) { free(o->data); }
-
 EXPORT void *IPageCollection_Create(void *get_type, void *get_at, void *set_at, void *add_tail, void *set_processed,
                                     void *get_processed, idrs_exception *e)
 {
@@ -135,7 +133,7 @@ EXPORT void *IPageCollection_Create(void *get_type, void *get_at, void *set_at, 
     f->set_processed = (void (*)(uint32_t, int32_t))set_processed;
     f->get_processed = (int32_t (*)(uint32_t))get_processed;
     o->data = f;
-    o->free_data = fns_free;
+    o->free_data = obj_free_data;
     return handle_take(o);
 }
 

@@ -95,6 +95,7 @@ idrs_obj *obj_new(const char *cls);              /* refs = 1, owned by the calle
 idrs_obj *obj_retain(idrs_obj *o);
 void obj_release(idrs_obj *o);
 int obj_is(const idrs_obj *o, const char *cls);  /* class name equals cls */
+void obj_free_data(idrs_obj *o);                 /* a free_data for data that is one malloc'd block */
 
 void *handle_new(idrs_obj *o);                   /* new handle taking a new reference; NULL for NULL */
 void *handle_take(idrs_obj *o);                  /* new handle taking over the caller's reference */

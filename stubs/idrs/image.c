@@ -203,8 +203,6 @@ EXPORT void *CImage_GetIDRS(void *h, idrs_exception *e)
 }
 
 /* A CImagePixels object over the image ("Image"); its data is the packed copy GetPixels hands out */
-static void pixels_free(idrs_obj *o) { free(o->data); }
-
 EXPORT void *CImage_GetImagePixels(void *h, idrs_exception *e)
 {
     idrs_obj *o = need(h, e, "CImage_GetImagePixels");
@@ -212,7 +210,7 @@ EXPORT void *CImage_GetImagePixels(void *h, idrs_exception *e)
         return NULL;
     idrs_obj *p = obj_new("CImagePixels");
     set_obj(p, "Image", o);
-    p->free_data = pixels_free;
+    p->free_data = obj_free_data;
     return handle_take(p);
 }
 
@@ -335,8 +333,6 @@ typedef struct
     uint32_t lines, byte_width;
 } std_reader;
 
-static void reader_free(idrs_obj *o) { free(o->data); }
-
 EXPORT void *ILineReader_Create(get_line_fn fn, idrs_exception *e)
 {
     idrs_obj *o = obj_new("ILineReader");
@@ -370,7 +366,7 @@ EXPORT void *CStdLineReader_Create(void *px, uint32_t lines, uint32_t byte_width
     r->lines = lines;
     r->byte_width = byte_width;
     o->data = r;
-    o->free_data = reader_free;
+    o->free_data = obj_free_data;
     return handle_take(o);
 }
 

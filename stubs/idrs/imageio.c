@@ -524,15 +524,13 @@ static idrs_obj *plugins_copy(void)
     return a;
 }
 
-static void plugin_free(idrs_obj *o) { free(o->data); }
-
 EXPORT void *IBaseImagePlugin_Create(save_fn save, canload_fn canload, count_fn count, load_fn load, caps_fn caps, idrs_exception *e)
 {
     idrs_obj *o = obj_new("IBaseImagePlugin");
     plugin *p = calloc(1, sizeof *p);
     *p = (plugin){save, canload, count, load, caps};
     o->data = p;
-    o->free_data = plugin_free;
+    o->free_data = obj_free_data;
     return handle_take(o);
 }
 

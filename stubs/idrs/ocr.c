@@ -110,11 +110,6 @@ typedef struct
     PtrGetAbortFlagFn abort;
 } progress_fns;
 
-static void progress_free(idrs_obj *o)
-{
-    free(o->data);
-}
-
 EXPORT void *IProgressPageProcessing_Create(PtrOnPercentageUpdateFn update, PtrGetAbortFlagFn abort, idrs_exception *e)
 {
     idrs_obj *o = obj_new("IProgressPageProcessing");
@@ -122,7 +117,7 @@ EXPORT void *IProgressPageProcessing_Create(PtrOnPercentageUpdateFn update, PtrG
     f->update = update;
     f->abort = abort;
     o->data = f;
-    o->free_data = progress_free;
+    o->free_data = obj_free_data;
     return handle_take(o);
 }
 

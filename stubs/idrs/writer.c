@@ -86,12 +86,6 @@ static const char *const INFO_KEYS[] = {"Title", "Author", "Subject", "Keywords"
 /* ---- Callback objects: their data holds the managed function pointers, cleared on Destroy ---- */
 typedef struct { void *fn[2]; } callbacks;
 
-static void callbacks_free(idrs_obj *o)
-{
-    free(o->data);
-    o->data = NULL;
-}
-
 static void *callbacks_new(const char *cls, void *fn0, void *fn1)
 {
     idrs_obj *o = obj_new(cls);
@@ -99,7 +93,7 @@ static void *callbacks_new(const char *cls, void *fn0, void *fn1)
     c->fn[0] = fn0;
     c->fn[1] = fn1;
     o->data = c;
-    o->free_data = callbacks_free;
+    o->free_data = obj_free_data;
     return handle_take(o);
 }
 
