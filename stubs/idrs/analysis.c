@@ -12,6 +12,7 @@
  * original orientation (page metadata) and the first language found (page main language).
  */
 #include "idrs.h"
+#include "imageio.h"
 #include <math.h>
 #include <stdlib.h>
 #include <string.h>
@@ -173,17 +174,10 @@ static idrs_obj *analyze(const idrs_obj *idrs, idrs_obj *img, const idrs_obj *pa
     return r;
 }
 
-/* The image a page is analysed from: its work image, else its source image */
-static idrs_obj *page_image(const idrs_obj *page)
-{
-    idrs_obj *img = prop_obj(page, "WorkImage");
-    return img ? img : prop_obj(page, "SourceImage");
-}
-
 /* Analyses the page; with update, applies the result to it */
 static idrs_obj *analyze_page(const idrs_obj *idrs, idrs_obj *page, const idrs_obj *par, int update, idrs_obj *cb, idrs_exception *e, const char *where)
 {
-    idrs_obj *img = page_image(page), *r = analyze(idrs, img, par, cb, e, where);
+    idrs_obj *img = page_work_image(page), *r = analyze(idrs, img, par, cb, e, where);
     if (!r || !update)
         return r;
     int32_t orient = (int32_t)prop_int(r, "PageOrientation", PORTRAIT);

@@ -28,4 +28,7 @@ idrs_obj *image_clone(const idrs_obj *img);
 /* A new CPage whose source image is img and work image a copy of it (page.c) */
 idrs_obj *page_from_image(idrs_obj *img);
 
+/* The image a page is analysed or recognised from: its work image, else its source image (page.c) */
+idrs_obj *page_work_image(const idrs_obj *page);
+
 #endif

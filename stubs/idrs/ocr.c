@@ -11,6 +11,7 @@
  * BoundingPolygon (a CPolygon with the 4 corners of its box). Rectangles end one past the last pixel.
  */
 #include "idrs.h"
+#include "imageio.h"
 #include <stdlib.h>
 #include <string.h>
 
@@ -545,13 +546,6 @@ EXPORT void *CTextRecognition_RecognizeText(void *h, void *image, idrs_exception
     return handle_take(recognize(O(image), prop_obj(o, "OcrParams"), 0, prop_obj(o, "ProgressCallback"), e, "CTextRecognition_RecognizeText"));
 }
 
-/* The image a page is recognised from: its work image, else its source image */
-static idrs_obj *page_image(const idrs_obj *page)
-{
-    idrs_obj *img = prop_obj(page, "WorkImage");
-    return img ? img : prop_obj(page, "SourceImage");
-}
-
 /* Recognises the page: its content becomes the text found, keeping its metadata; without an OCR
  * context the text is in the page's main language */
 EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception *e)
@@ -561,7 +555,7 @@ EXPORT void CTextRecognition_RecognizeText2(void *h, void *page, idrs_exception 
     if (!o || !p)
         return;
     idrs_obj *old = prop_obj(p, "PageContent");
-    idrs_obj *content = recognize(page_image(p), prop_obj(o, "OcrParams"), (int32_t)prop_int(old, "PageMainLanguage", 0),
+    idrs_obj *content = recognize(page_work_image(p), prop_obj(o, "OcrParams"), (int32_t)prop_int(old, "PageMainLanguage", 0),
                                   prop_obj(o, "ProgressCallback"), e, "CTextRecognition_RecognizeText2");
     if (!content)
         return;

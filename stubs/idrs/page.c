@@ -18,6 +18,12 @@ idrs_obj *page_from_image(idrs_obj *img)
     return p;
 }
 
+idrs_obj *page_work_image(const idrs_obj *page)
+{
+    idrs_obj *img = prop_obj(page, "WorkImage");
+    return img ? img : prop_obj(page, "SourceImage");
+}
+
 EXPORT void *CPage_Create(void *idrs, idrs_exception *e)
 {
     if (!need(idrs, e, "CPage_Create"))
