@@ -311,11 +311,6 @@ int64_t prop_int(const idrs_obj *o, const char *name, int64_t def)
 }
 void set_int(idrs_obj *o, const char *name, int64_t v) { slot(o, name, P_INT)->v.i = v; }
 
-double prop_dbl(const idrs_obj *o, const char *name, double def)
-{
-    prop *p = find(o, name);
-    return p && p->kind == P_DBL ? p->v.d : def;
-}
 void set_dbl(idrs_obj *o, const char *name, double v) { slot(o, name, P_DBL)->v.d = v; }
 
 const char *prop_str(const idrs_obj *o, const char *name)

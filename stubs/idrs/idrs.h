@@ -107,7 +107,6 @@ void handle_destroy(void *handle);               /* releases the handle's refere
 /* Properties. Getters return the default when the property was never set. */
 int64_t prop_int(const idrs_obj *o, const char *name, int64_t def);
 void set_int(idrs_obj *o, const char *name, int64_t v);
-double prop_dbl(const idrs_obj *o, const char *name, double def);
 void set_dbl(idrs_obj *o, const char *name, double v);
 const char *prop_str(const idrs_obj *o, const char *name);      /* "" when unset */
 void set_str(idrs_obj *o, const char *name, const char *v);
@@ -130,11 +129,6 @@ int has_prop(const idrs_obj *o, const char *name);
     { idrs_obj *o = need(h, e, #CLS "_Get" #NAME); return o ? (T)prop_int(o, #NAME, DEF) : (T)0; } \
     EXPORT void CLS##_Set##NAME(void *h, T v, idrs_exception *e) \
     { idrs_obj *o = need(h, e, #CLS "_Set" #NAME); if (o) set_int(o, #NAME, (int64_t)v); }
-#define PROP_DBL(CLS, NAME, T, DEF) \
-    EXPORT T CLS##_Get##NAME(void *h, idrs_exception *e) \
-    { idrs_obj *o = need(h, e, #CLS "_Get" #NAME); return o ? (T)prop_dbl(o, #NAME, DEF) : (T)0; } \
-    EXPORT void CLS##_Set##NAME(void *h, T v, idrs_exception *e) \
-    { idrs_obj *o = need(h, e, #CLS "_Set" #NAME); if (o) set_dbl(o, #NAME, (double)v); }
 #define PROP_STR(CLS, NAME) \
     EXPORT void *CLS##_Get##NAME(void *h, idrs_exception *e) \
     { idrs_obj *o = need(h, e, #CLS "_Get" #NAME); return o ? str_new(prop_str(o, #NAME)) : NULL; } \
