@@ -47,6 +47,18 @@ static idrs_obj *bstream_new(bstream *b)
     return o;
 }
 
+uint8_t *file_read_all(FILE *f, size_t *n)
+{
+    char *b = NULL;
+    FILE *m = open_memstream(&b, n);
+    char chunk[65536];
+    size_t k;
+    while ((k = fread(chunk, 1, sizeof chunk, f)) > 0)
+        fwrite(chunk, 1, k, m);
+    fclose(m);
+    return (uint8_t *)b;
+}
+
 /* A stream over the file at path, or NULL */
 static idrs_obj *file_stream(const char *path, const char *mode)
 {

@@ -6,6 +6,7 @@
 #define IDRS_IMAGEIO_H
 
 #include "idrs.h"
+#include <stdio.h>
 
 /* Loads image `index` from the IByteStream handle `stream` or, when stream is NULL, from the file
  * `path`: the registered IBaseImagePlugins are asked first (CanLoadFile, then LoadImage or
@@ -21,6 +22,9 @@ idrs_obj *imageio_load(void *stream, const char *path, uint32_t index, int as_pa
 int pdf_is(const uint8_t *d, size_t n);
 idrs_obj *pdf_load(idrs_obj *io, const uint8_t *d, size_t n, uint32_t index, int as_page, uint32_t *count,
                    idrs_exception *e, const char *where);
+
+/* The rest of the open file f in a new malloc'd block, its length in n (imageio.c) */
+uint8_t *file_read_all(FILE *f, size_t *n);
 
 /* A deep copy of an image: bitmap, resolution and its IDRS (image.c) */
 idrs_obj *image_clone(const idrs_obj *img);

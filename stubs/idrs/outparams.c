@@ -7,6 +7,7 @@
  */
 #define _GNU_SOURCE
 #include "idrs.h"
+#include "imageio.h"
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -337,15 +338,9 @@ EXPORT void *CAttachment_Create(void *name, int32_t type, void *path, int32_t co
     set_str(o, "FilePath", str_c(path));
     if (copy)
     {
-        char *b = NULL;
         size_t n = 0;
-        FILE *m = open_memstream(&b, &n);
-        char chunk[4096];
-        size_t k;
-        while ((k = fread(chunk, 1, sizeof chunk, f)) > 0)
-            fwrite(chunk, 1, k, m);
-        fclose(m);
-        set_bytes(o, "Content", (const uint8_t *)b, (uint32_t)n);
+        uint8_t *b = file_read_all(f, &n);
+        set_bytes(o, "Content", b, (uint32_t)n);
         free(b);
     }
     fclose(f);

@@ -313,15 +313,9 @@ static uint8_t *read_file(const char *path, size_t *n)
     FILE *f = *path ? fopen(path, "rb") : NULL;
     if (!f)
         return NULL;
-    char *b = NULL;
-    FILE *m = open_memstream(&b, n);
-    char chunk[65536];
-    size_t k;
-    while ((k = fread(chunk, 1, sizeof chunk, f)) > 0)
-        fwrite(chunk, 1, k, m);
-    fclose(m);
+    uint8_t *b = file_read_all(f, n);
     fclose(f);
-    return (uint8_t *)b;
+    return b;
 }
 
 static void write_file(const char *path, const char *b, size_t n, idrs_exception *e, const char *where)

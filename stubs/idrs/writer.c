@@ -49,6 +49,7 @@
  */
 #define _GNU_SOURCE
 #include "idrs.h"
+#include "imageio.h"
 #include <stdarg.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -617,7 +618,7 @@ static void write_attachment(buf *o, idrs_obj *a, idrs_exception *e)
 {
     uint32_t n;
     const uint8_t *b = prop_bytes(a, "Content", &n);
-    char *fb = NULL;
+    uint8_t *fb = NULL;
     size_t fn = 0;
     if (!has_prop(a, "Content"))
     {
@@ -627,14 +628,9 @@ static void write_attachment(buf *o, idrs_obj *a, idrs_exception *e)
             idrs_fail(e, IDRS_ERROR_FILE_OPEN, "CDocumentWriter_Save");
             return;
         }
-        FILE *m = open_memstream(&fb, &fn);
-        char chunk[4096];
-        size_t k;
-        while ((k = fread(chunk, 1, sizeof chunk, f)) > 0)
-            fwrite(chunk, 1, k, m);
-        fclose(m);
+        fb = file_read_all(f, &fn);
         fclose(f);
-        b = (const uint8_t *)fb;
+        b = fb;
         n = (uint32_t)fn;
     }
     bprintf(o, "attachment %s %u ", NAME(ATTACHMENT_TYPES, prop_int(a, "AttachmentType", 0)), n);
