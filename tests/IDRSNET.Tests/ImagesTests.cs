@@ -68,9 +68,7 @@ namespace IDRSNET.Tests
             private static byte[] ReadAll(Stream s)
             {
                 MemoryStream ms = new MemoryStream();
-                byte[] buffer = new byte[4096];
-                for (int n; (n = s.Read(buffer, 0, buffer.Length)) > 0;)
-                    ms.Write(buffer, 0, n);
+                s.CopyTo(ms);
                 return ms.ToArray();
             }
         }

@@ -26,11 +26,20 @@ namespace IDRSNET
                 return m_wgInstance.IsWriteOpen();
             }
         }
-        public override long Length => throw new System.NotImplementedException();
+        public override long Length
+        {
+            get
+            {
+                ulong ulPosition = m_wgInstance.Seek(0, SeekPosition.Current);
+                ulong ulEnd = m_wgInstance.Seek(0, SeekPosition.End);
+                m_wgInstance.Seek((long)ulPosition, SeekPosition.Begin);
+                return (System.Int64)ulEnd;
+            }
+        }
 
         public override long Position { 
-            get => throw new System.NotImplementedException();
-            set => throw new System.NotImplementedException();
+            get => (System.Int64)m_wgInstance.Seek(0, SeekPosition.Current);
+            set => m_wgInstance.Seek(value, SeekPosition.Begin);
         }
         internal WGStreamImplement(IntPtr ptr)
         {
@@ -44,7 +53,6 @@ namespace IDRSNET
         
         public override void Flush()
         { 
-            throw new System.NotImplementedException();
         }
         
         public override long Seek(long offset, System.IO.SeekOrigin origin)
