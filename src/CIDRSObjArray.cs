@@ -98,7 +98,7 @@ namespace IDRSNET
             IntPtr ptrOwn = GetPointer();
             if (ptr == ptrOwn)
             {
-                return false;
+                return m_wgInstance.GetHash() != m_ulHash || m_wgInstance.GetCount() != (uint)m_list.Count;
             }
             if (ptr == IntPtr.Zero || ptrOwn == IntPtr.Zero)
             {
