@@ -120,7 +120,7 @@ namespace IDRSNET
         internal void SetParagraphsGroups(CIDRSObjArray<CPageParagraphsGroup> argParagraphsGroups)
         {
             idrs_exception exception = new idrs_exception();
-            CPageZoneText_SetParagraphsGroups(m_classPointer, argParagraphsGroups.GetPointer(), ref exception);
+            CPageZoneText_SetParagraphsGroups(m_classPointer, (argParagraphsGroups == null) ? IntPtr.Zero : argParagraphsGroups.GetPointer(), ref exception);
             if (exception.ErrorCode != 0)
             {
                 throw new CIDRSException(exception);

@@ -136,6 +136,10 @@ namespace IDRSNET.Tests
             Assert.Equal(new[] { typeof(CPageZoneGraphic), typeof(CPageZoneText), typeof(CPageZoneTable) }, all.Select(q => q.GetType()));
             Assert.Equal(PageZoneGraphicSource.ExternalImage, ((CPageZoneGraphic)all[0]).GraphicSourceType);
             Assert.Equal(4u, graphic.Image.Width);
+
+            // null clears the paragraph groups
+            text.ParagraphsGroups = null;
+            Assert.Empty(text.ParagraphsGroups);
         }
         #endregion
 
