@@ -135,19 +135,24 @@ namespace IDRSNET {
         internal void Destroy()
         {
             // Must destroy our helper object only after the original CDocument use it to destroy itself.
-            if (m_objPageCollectionHelper != null)
-            {
-                m_objPageCollectionHelper.Dispose();
-                m_objPageCollectionHelper = null;
-            }
-
             if (m_isClassPointerFromCreate == false || m_classPointer == System.IntPtr.Zero)
             {
+                if (m_objPageCollectionHelper != null)
+                {
+                    m_objPageCollectionHelper.Dispose();
+                    m_objPageCollectionHelper = null;
+                }
                 return;
             }
 
             idrs_exception exception = new idrs_exception();
             CDocument_Destroy(m_classPointer, ref exception);
+
+            if (m_objPageCollectionHelper != null)
+            {
+                m_objPageCollectionHelper.Dispose();
+                m_objPageCollectionHelper = null;
+            }
 
             if (exception.ErrorCode != 0)
             {
