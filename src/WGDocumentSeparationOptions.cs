@@ -125,7 +125,7 @@ namespace IDRSNET
 				throw new CIDRSException(exception);
 			}
 
-			return new WGDocumentSeparationCallbackImplement(wgPointerValue);
+			return wgPointerValue == IntPtr.Zero ? null : new WGDocumentSeparationCallbackImplement(wgPointerValue);
 		}
 
         internal WGDocumentSeparationOptions()

@@ -267,6 +267,7 @@ namespace IDRSNET.Tests
             Assert.Null(word.BoundingPolygon);
             Assert.Null(word.CustomData);
             Assert.Null(new CPageContent().Metadata);
+            Assert.Null(new CDocumentSeparationOptions().DocumentSeparationCallback);
             Assert.Empty(word.TextElements);
         }
 
