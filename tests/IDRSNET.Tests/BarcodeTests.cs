@@ -20,7 +20,8 @@ namespace IDRSNET.Tests
         private readonly CIDRSObjArray<BarcodeCapability> m_capabilities = new CIDRSObjArray<BarcodeCapability> { BarcodeCapability.ImageGreyscale };
         private readonly CIDRSObjArray<BarcodeType> m_types = new CIDRSObjArray<BarcodeType> { BarcodeType.Code128, BarcodeType.Code39 };
 
-        public BarcodeEngineIdentifier GetBarcodeEngineUniqueIdentifier() => BarcodeEngineIdentifier.Custom;
+        public BarcodeEngineIdentifier Identifier = BarcodeEngineIdentifier.Custom;
+        public BarcodeEngineIdentifier GetBarcodeEngineUniqueIdentifier() => Identifier;
         public CIDRSObjArray<BarcodeCapability> GetSupportedCapabilities() => m_capabilities;
         public CIDRSObjArray<BarcodeType> GetSupportedBarcodeTypes() => m_types;
         public object CreateSession() => new object();
@@ -183,6 +184,16 @@ namespace IDRSNET.Tests
             Assert.Equal(builtIn + 1, CBarcodeEngineManager.BarcodeEngineCount);
             Assert.Equal(IDRS_ERROR.IDRS_OK, CBarcodeEngineManager.UnregisterBarcodeEngine(BarcodeEngineIdentifier.Custom));
             Assert.Equal(builtIn, CBarcodeEngineManager.BarcodeEngineCount);
+
+            // A second engine, under another identifier, leaves the first one registered and working
+            CBarcodeEngineManager.RegisterBarcodeEngine(engine);
+            CBarcodeEngineManager.RegisterBarcodeEngine(new BarsEngine { Identifier = BarcodeEngineIdentifier.Advanced });
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.Equal(BarcodeEngineIdentifier.Custom, CBarcodeEngineManager.GetEngineByUniqueIdentifier(BarcodeEngineIdentifier.Custom).GetBarcodeEngineUniqueIdentifier());
+            CBarcodeEngineManager.UnregisterBarcodeEngine(BarcodeEngineIdentifier.Custom);
+            CBarcodeEngineManager.UnregisterBarcodeEngine(BarcodeEngineIdentifier.Advanced);
 
             // A configuration: dither removal takes away the speck at (110, 2), the caller's
             // operations see the image and the results, Code 128 options reach the session

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Collections.Generic;
 
 namespace IDRSNET
 {
@@ -12,6 +13,11 @@ namespace IDRSNET
         /// Helper static object to use the callback of user implentation.
         /// </summary>
         private static WGBarcodeEngineHelper m_objBarcodeEngineHelper_static;
+
+        /// <summary>
+        /// Earlier helper objects kept alive since their engines may still be registered.
+        /// </summary>
+        private static readonly List<WGBarcodeEngineHelper> m_lstBarcodeEngineHelpers_static = new List<WGBarcodeEngineHelper>();
 
         /// <summary>
         /// Registers a unique barcode engine associated with a unique barcode engine identifier.
@@ -83,7 +89,7 @@ namespace IDRSNET
 
             if (m_objBarcodeEngineHelper_static != null)
             {
-                m_objBarcodeEngineHelper_static.Destroy();
+                m_lstBarcodeEngineHelpers_static.Add(m_objBarcodeEngineHelper_static);
                 m_objBarcodeEngineHelper_static = null;
             }
 
