@@ -373,7 +373,7 @@ namespace IDRSNET
 				throw new CIDRSException(exception);
 			}
 
-			return new WGFontDataProviderCallbackImplement(wgPointerValue);
+			return wgPointerValue == IntPtr.Zero ? null : new WGFontDataProviderCallbackImplement(wgPointerValue);
 		}
 
 		internal void SetFontDataProvider(IFontDataProviderCallback argpFontProviderCallback)
@@ -451,7 +451,7 @@ namespace IDRSNET
 				throw new CIDRSException(exception);
 			}
 
-			return new WGProgressDocumentWritingImplement(wgPointerValue);
+			return wgPointerValue == IntPtr.Zero ? null : new WGProgressDocumentWritingImplement(wgPointerValue);
 		}
 
         internal WGDocumentWriter()

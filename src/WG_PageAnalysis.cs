@@ -109,7 +109,7 @@ namespace IDRSNET
                 throw new CIDRSException(vException);
             }
 
-            WGProgressPageProcessingImplement vRetObj = new WGProgressPageProcessingImplement(vObjPtr, false);
+            WGProgressPageProcessingImplement vRetObj = vObjPtr == IntPtr.Zero ? null : new WGProgressPageProcessingImplement(vObjPtr, false);
             return vRetObj;
         }
 

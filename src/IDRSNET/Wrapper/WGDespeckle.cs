@@ -169,7 +169,7 @@ namespace IDRSNET
             if (evException.ErrorCode != 0)
                 throw new CIDRSException(evException);
 
-			return new WGDespeckleCallbackImplement(ret, false);
+			return ret == IntPtr.Zero ? null : new WGDespeckleCallbackImplement(ret, false);
 		}
 
 		internal void SetDespeckleCallback(IDespeckleCallback pDespeckleCallback)

@@ -90,7 +90,7 @@ namespace IDRSNET
             {
                 throw new CIDRSException(argException);
             }
-            return new WGProgressPageProcessingImplement(returnValueWG, false);
+            return returnValueWG == IntPtr.Zero ? null : new WGProgressPageProcessingImplement(returnValueWG, false);
         }
         internal void SetProgressCallback(IProgressPageProcessing argpProgressCallback)
         {

@@ -304,7 +304,7 @@ class WGPageProcessing : WrapperGlue, System.IDisposable
         {
             throw new CIDRSException(pargException);
         }
-        return new WGProgressPageProcessingImplement(ret, false);
+        return ret == IntPtr.Zero ? null : new WGProgressPageProcessingImplement(ret, false);
     }
     /// <summary>
     /// Set Method

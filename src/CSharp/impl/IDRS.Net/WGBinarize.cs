@@ -467,7 +467,7 @@ namespace IDRSNET
 				ref wgException);
 			if (wgException.ErrorCode != 0)
 				throw new CIDRSException(wgException);
-			return new WGBinarizeCallbackImplement(retPtr);
+			return retPtr == IntPtr.Zero ? null : new WGBinarizeCallbackImplement(retPtr);
 		}
 
 		#endregion

@@ -129,7 +129,7 @@ namespace IDRSNET
                 throw new CIDRSException(idrsCallRetVal);
             }
 
-            return new WGProgressPageProcessingImplement(ptrRetVal, false);
+            return ptrRetVal == IntPtr.Zero ? null : new WGProgressPageProcessingImplement(ptrRetVal, false);
         }
 
         internal void SetProgressCallback(IProgressPageProcessing argpProgressCallback)
