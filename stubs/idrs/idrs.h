@@ -1,8 +1,8 @@
 /*
  * Stand-in for the idrs engine: the types shared by the C# boundary and every file of this folder.
- * The real engine cannot be had; this plain stand-in is written from the calls that src/ makes
- * (see DESIGN.md). It keeps objects, properties, arrays, strings and pixels for real, and replaces
- * the engine's recognisers and renderers by the plain rules DESIGN.md describes.
+ * The real engine cannot be had; this plain stand-in is written from the calls that src/ makes.
+ * It keeps objects, properties, arrays, strings and pixels for real, and replaces the engine's
+ * recognisers and renderers by the plain rules the README describes.
  */
 #ifndef IDRS_STANDIN_H
 #define IDRS_STANDIN_H

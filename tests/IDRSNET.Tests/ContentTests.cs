@@ -8,7 +8,7 @@ using Xunit;
 namespace IDRSNET.Tests
 {
     /// <summary>
-    /// Issue 6: the page content model, documents and page collections, serialisation, geometry.
+    /// The page content model, documents and page collections, serialisation, geometry.
     /// </summary>
     public class ContentTests
     {
@@ -90,7 +90,7 @@ namespace IDRSNET.Tests
         }
         #endregion
 
-        #region Job 1: a page content built by hand
+        #region A page content built by hand
         [Fact]
         public void BuildPageContentByHand()
         {
@@ -143,7 +143,7 @@ namespace IDRSNET.Tests
         }
         #endregion
 
-        #region Job 2: documents
+        #region Documents
         [Fact]
         public void DocumentOverItsDefaultPageCollection()
         {
@@ -184,7 +184,7 @@ namespace IDRSNET.Tests
         }
         #endregion
 
-        #region Job 3: serialisation
+        #region Serialisation
         [Fact]
         public void SaveAndReloadAPageAndAPageContent()
         {
@@ -229,7 +229,7 @@ namespace IDRSNET.Tests
         }
         #endregion
 
-        #region Job 4: geometry
+        #region Geometry
         [Fact]
         public void PolygonsAndTheirTests()
         {

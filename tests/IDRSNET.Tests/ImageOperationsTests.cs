@@ -8,7 +8,7 @@ using Xunit;
 namespace IDRSNET.Tests
 {
     /// <summary>
-    /// Issue 5: image operations (binarize, deskew and rotate, clean-up, camera images, checks, crop,
+    /// Image operations (binarize, deskew and rotate, clean-up, camera images, checks, crop,
     /// greyscale), on images the tests draw.
     /// </summary>
     public class ImageOperationsTests

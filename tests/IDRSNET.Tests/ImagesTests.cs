@@ -9,7 +9,7 @@ using Xunit;
 namespace IDRSNET.Tests
 {
     /// <summary>
-    /// Issue 4: images in memory, their pixels, loading and saving (files, streams, plugins), pages, limits.
+    /// Images in memory, their pixels, loading and saving (files, streams, plugins), pages, limits.
     /// </summary>
     public class ImagesTests
     {

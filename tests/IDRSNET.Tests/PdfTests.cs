@@ -8,7 +8,7 @@ using Xunit;
 namespace IDRSNET.Tests
 {
     /// <summary>
-    /// Issue 10: PDF input, signing a PDF, interactive form fields, on PDFs the library writes.
+    /// PDF input, signing a PDF, interactive form fields, on PDFs the library writes.
     /// </summary>
     public class PdfTests
     {

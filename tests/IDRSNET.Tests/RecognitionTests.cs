@@ -8,7 +8,7 @@ using Xunit;
 namespace IDRSNET.Tests
 {
     /// <summary>
-    /// Issue 7: page analysis, text recognition and the page pipeline, on images the tests draw.
+    /// Page analysis, text recognition and the page pipeline, on images the tests draw.
     /// </summary>
     public class RecognitionTests
     {

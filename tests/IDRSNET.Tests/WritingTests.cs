@@ -9,7 +9,7 @@ using Xunit;
 namespace IDRSNET.Tests
 {
     /// <summary>
-    /// Issue 9: writing documents in every format, PDF options, progress, fonts, streams and document separation.
+    /// Writing documents in every format, PDF options, progress, fonts, streams and document separation.
     /// </summary>
     public class WritingTests
     {
