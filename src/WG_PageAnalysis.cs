@@ -109,8 +109,7 @@ namespace IDRSNET
                 throw new CIDRSException(vException);
             }
 
-            WGProgressPageProcessingImplement vRetObj = vObjPtr == IntPtr.Zero ? null : new WGProgressPageProcessingImplement(vObjPtr, false);
-            return vRetObj;
+            return vObjPtr == IntPtr.Zero ? null : new WGProgressPageProcessingImplement(vObjPtr, false);
         }
 
         internal void SetProgressCallback(IProgressPageProcessing argpProgressCallback)
